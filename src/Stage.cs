@@ -1,0 +1,178 @@
+/// <summary>
+/// Builds the stage s.stage / s.floor with the groups' create calls, after clearing what the last
+/// stage left, and places the player. Ground tops sit at y 400 unless a layout says otherwise;
+/// earth takes its top-left, enemies their centre (most of them fall onto the ground).
+/// </summary>
+public class Stage {
+	public int switch_on;
+
+	Misc m;
+	MainCanvas g;
+	ImageSave im;
+	Summary s;
+	int tm;
+
+	public void set(Misc m, MainCanvas g, ImageSave im, Summary s) {
+		this.m = m;
+		this.g = g;
+		this.im = im;
+		this.s = s;
+	}
+
+	public void init() {
+		switch_on = 0;
+		tm = 0;
+	}
+
+	// Snow keeps falling on the snow stage while it is played.
+	public void run() {
+		if (s.gametype == s.ACTION && s.stage == 4 && s.hint_wait < 0) {
+			if (tm % 6 == 0) {
+				s.efg.efc(0, 0, s.efg.SNOW, 0);
+			}
+			tm++;
+		}
+	}
+
+	public void stagestart() {
+		s.eg.init();
+		s.eng.init();
+		s.efg.init();
+		switch_on = 0;
+		s.pl.init();
+		s.pl.on = 1;
+		s.stage_length = 0;
+		s.stageimgtype = 0;
+		s.stagesoundtype = 1;
+
+		if (s.stage == 99) {
+			stage99();
+		}
+		if (s.stage == 1 && s.floor == 0) {
+			stage1();
+		}
+		if (s.stage == 1 && s.floor == 1) {
+			stage1_1();
+		}
+		if (s.stage == 2) {
+			stage2();
+		}
+
+		// A save flag reached on this floor is where a restart begins; floor 1 of stages 1 and 6
+		// has its own start.
+		if (s.save_flag > 0 && s.save_x > 0 && !(s.floor == 1 && (s.stage == 1 || s.stage == 6))) {
+			s.pl.x = s.save_x;
+			s.pl.y = s.save_y;
+		}
+		s.cam.y = 240;
+		s.cam.x = s.pl.x + 120;
+		if (s.cam.x > s.stage_length) {
+			s.cam.x = s.stage_length;
+		}
+		if (s.cam.x < 320) {
+			s.cam.x = 320;
+		}
+		s.cam.inversion = 1;
+		im.shortload(0, s.stageimgtype + 1);
+	}
+
+	// Ground from y down to the bottom of the screen.
+	int earth(int x, int y, int w) {
+		return s.eg.eac(x, y, w, 480 - y, 0);
+	}
+	// A slope 240 wide: uptype -1..-3 rises to the right from y, 1..3 falls to the right from y.
+	void slope(int x, int y, int uptype) {
+		s.eg.ea[earth(x, y, 240)].uptype = uptype;
+	}
+	void deco(int x, int type) {
+		s.efg.ef[s.efg.efc(x, 300, type, 0)].efset = 1;
+	}
+
+	// The title demo, played by Player's autoplay script: flat ground, something to jump over at
+	// the script's jumps, something to pick up at 460 and 760, and the goal.
+	void stage99() {
+		s.stage_length = 3600;
+		s.stagesoundtype = 8;
+		earth(0, 400, 4400);
+		s.eng.enc(700, 360, s.eng.ZIEN, 0);
+		s.eng.aec(1042, 330, s.eng.CANNONBULLET, 0);
+		s.eng.enc(1200, 380, s.eng.GRASS, 0);
+
+		s.eng.enc(1570, 360, s.eng.JUMPMUSHROOM, 0);
+		s.eng.enc(2520, 360, s.eng.JUMPMUSHROOM, 0);
+		s.eng.aec(2900, 360, s.eng.ZIEN, 0);
+		s.eng.enc(3450, 260, s.eng.GOALFLAG, 0);
+		deco(300, s.efg.FLOWER);
+		deco(1700, s.efg.TREE);
+		deco(2700, s.efg.GRASS);
+	}
+
+	// Stage 1: the how-to-play hint at the start, walkers, blocks, a save flag, the warp pot with
+	// its hint, pits and the goal.
+	void stage1() {
+		s.stage_length = 2800;
+		earth(0, 400, 900);
+		s.eg.blc(160, 260, 1, 0);
+		s.eg.blc(320, 260, 0, 0);
+		s.eg.blc(360, 260, -1, 0);
+		s.eg.blc(400, 260, 0, 0);
+		s.eng.aec(600, 360, s.eng.ZIEN, 0);
+		s.eng.aec(840, 360, s.eng.ZIEN, 0);
+		earth(1000, 400, 700);
+		s.eng.enc(1120, 360, s.eng.IRONBALL, 0);
+		s.eng.enc(1280, 340, s.eng.SAVEFLAG, 1);
+		s.eg.blc(1400, 260, 1, 2);
+		s.eng.enc(1520, 350, s.eng.WARPBOX, 0);
+		s.eng.aec(1660, 360, s.eng.ZIEN, 0);
+		earth(1800, 400, 500);
+		s.eg.blc(1960, 260, 0, 0);
+		s.eg.blc(2000, 260, 0, 0);
+		s.eng.aec(2200, 360, s.eng.ZIEN, 3);
+		earth(2400, 320, 200);
+		earth(2700, 400, 900);
+		s.eng.aec(2800, 360, s.eng.ZIEN, 0);
+		s.eng.enc(3000, 260, s.eng.GOALFLAG, 0);
+		deco(200, s.efg.FLOWER);
+		deco(1100, s.efg.TREE);
+		deco(2900, s.efg.GRASS);
+	}
+
+	// Stage 1, floor 1, reached only through the pot: a short room with its own goal.
+	void stage1_1() {
+		s.stage_length = 640;
+		earth(0, 400, 1400);
+		for (int i = 0; i < 6; i++) {
+			s.eg.blc(240 + i * 40, 260, 0, 0);
+		}
+		s.eng.aec(560, 360, s.eng.ZIEN, 0);
+		s.eng.enc(860, 260, s.eng.GOALFLAG, 0);
+	}
+
+	// Stage 2: slopes and sloped ceilings, a jump mushroom with its hint to climb a wall, a hot
+	// spring with its hint, a save flag and the goal.
+	void stage2() {
+		s.stage_length = 3000;
+		s.stageimgtype = 1;
+		s.stagesoundtype = 2;
+		earth(0, 400, 600);
+		slope(600, 400, -1);
+		earth(840, 320, 400);
+		slope(1240, 320, 1);
+		earth(1480, 400, 500);
+		s.eg.ea[s.eg.eac(1560, 0, 240, 200, 0)].downtype = -1;
+		s.eng.aec(1800, 360, s.eng.ZIEN, 0);
+		s.eg.blc(1880, 260, 1, 3);
+		earth(1980, 440, 130);
+		s.eng.enc(2045, 420, s.eng.HOTSPRINGS, 0);
+		earth(2110, 400, 290);
+		s.eng.enc(2200, 300, s.eng.SAVEFLAG, 1);
+		s.eg.blc(2240, 260, 1, 6);
+		s.eng.enc(2330, 350, s.eng.JUMPMUSHROOM, 0);
+		earth(2400, 220, 300);
+		earth(2700, 400, 1000);
+		s.eng.aec(2900, 360, s.eng.ZIEN, 3);
+		s.eng.enc(3200, 260, s.eng.GOALFLAG, 0);
+		deco(300, s.efg.MUSHROOM);
+		deco(1000, s.efg.STUMP);
+	}
+}
