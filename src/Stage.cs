@@ -117,14 +117,13 @@ public class Stage {
 		s.eg.blc(360, 260, -1, 0);
 		s.eg.blc(400, 260, 0, 0);
 		s.eng.aec(600, 360, s.eng.ZIEN, 0);
-		s.eng.aec(840, 360, s.eng.ZIEN, 0);
-		earth(1000, 400, 700);
-		s.eng.enc(1120, 360, s.eng.IRONBALL, 0);
+		earth(980, 400, 720);
+		s.eng.aec(1200, 360, s.eng.ZIEN, 0);
 		s.eng.enc(1280, 340, s.eng.SAVEFLAG, 1);
 		s.eg.blc(1400, 260, 1, 2);
 		s.eng.enc(1520, 350, s.eng.WARPBOX, 0);
 		s.eng.aec(1660, 360, s.eng.ZIEN, 0);
-		earth(1800, 400, 500);
+		earth(1780, 400, 520);
 		s.eg.blc(1960, 260, 0, 0);
 		s.eg.blc(2000, 260, 0, 0);
 		s.eng.aec(2200, 360, s.eng.ZIEN, 3);
