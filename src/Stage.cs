@@ -57,6 +57,24 @@ public class Stage {
 		if (s.stage == 2) {
 			stage2();
 		}
+		if (s.stage == 9) {
+			stage9();
+		}
+		if (s.stage == 8 && s.floor == 0) {
+			stage8();
+		}
+		if (s.stage == 8 && s.floor == 1) {
+			stage8_1();
+		}
+		if (s.stage == 11) {
+			stage11();
+		}
+		if (s.stage == 10 && s.floor == 0) {
+			stage10();
+		}
+		if (s.stage == 10 && s.floor == 1) {
+			stage10_1();
+		}
 
 		// A save flag reached on this floor is where a restart begins; floor 1 of stages 1 and 6
 		// has its own start.
@@ -174,5 +192,52 @@ public class Stage {
 		s.eng.enc(3200, 260, s.eng.GOALFLAG, 0);
 		deco(300, s.efg.MUSHROOM);
 		deco(1000, s.efg.STUMP);
+	}
+
+	// Stage 9 (map point 3): the first boss's arena, with ground left of x 0 for its intro.
+	void stage9() {
+		earth(-160, 400, 960);
+		s.eng.enc(560, 340, s.eng.BOSS1, 0);
+	}
+
+	// Stage 8 (map point 6): the second boss's arena, where it talks and calls the race.
+	void stage8() {
+		s.stagesoundtype = 2;
+		earth(-160, 400, 960);
+		s.eng.enc(560, 340, s.eng.BOSS2, 0);
+	}
+
+	// Stage 8, floor 1, the race: flat ground, walkers, a flag, the goal at the boss's deadline.
+	void stage8_1() {
+		s.stage_length = 5300;
+		s.stagesoundtype = 2;
+		earth(0, 400, 6100);
+		s.eng.enc(200, 340, s.eng.BOSS2, 1);
+		s.eng.aec(1200, 360, s.eng.ZIEN, 0);
+		s.eng.aec(2200, 360, s.eng.ZIEN, 0);
+		s.eng.enc(2800, 340, s.eng.SAVEFLAG, 1);
+		s.eng.aec(3800, 360, s.eng.ZIEN, 0);
+		s.eng.enc(5560, 260, s.eng.GOALFLAG, 0);
+	}
+
+	// Stage 11 (map point 9): the third boss's arena; it lands at x 80 and starts the battle.
+	void stage11() {
+		earth(-160, 400, 960);
+		s.eng.enc(80, -140, s.eng.BOSS3, 0);
+	}
+
+	// Stage 10 (map point 11): the last boss's arena; she flies off and the player gets wings.
+	void stage10() {
+		s.stagesoundtype = 2;
+		earth(-160, 400, 960);
+		s.eng.enc(540, 300, s.eng.LASTBOSS, 1);
+	}
+
+	// Stage 10, floor 1: the shooting fight with the last boss in the sky, with no ground.
+	void stage10_1() {
+		s.stageimgtype = 4;
+		s.stagesoundtype = 2;
+		s.pl.type = s.pl.SHOOTING;
+		s.eng.enc(570, 240, s.eng.LASTBOSS, 2);
 	}
 }
