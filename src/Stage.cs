@@ -60,11 +60,29 @@ public class Stage {
 		if (s.stage == 9) {
 			stage9();
 		}
+		if (s.stage == 3 && s.floor == 0) {
+			stage3();
+		}
+		if (s.stage == 3 && s.floor == 1) {
+			stage3_1();
+		}
+		if (s.stage == 4 && s.floor == 1) {
+			stage4_1();
+		}
 		if (s.stage == 8 && s.floor == 0) {
 			stage8();
 		}
 		if (s.stage == 8 && s.floor == 1) {
 			stage8_1();
+		}
+		if (s.stage == 5) {
+			stage5();
+		}
+		if (s.stage == 6 && s.floor == 0) {
+			stage6();
+		}
+		if (s.stage == 6 && s.floor == 1) {
+			stage6_1();
 		}
 		if (s.stage == 11) {
 			stage11();
@@ -200,6 +218,55 @@ public class Stage {
 		s.eng.enc(560, 340, s.eng.BOSS1, 0);
 	}
 
+	// Stage 3 (map point 4), swimming: flow hint, fish, a rising flow, a flag, the pot.
+	void stage3() {
+		s.stage_length = 2000;
+		s.stageimgtype = 2;
+		s.stagesoundtype = 2;
+		s.pl.type = s.pl.SWIMMING;
+		earth(0, 400, 2700);
+		s.eg.blc(200, 240, 1, 5);
+		s.eng.enc(560, 340, s.eng.FISH, 0);
+		s.eg.ea[s.eg.eac(640, 0, 240, 140, 0)].downtype = -1;
+		s.eg.eac(880, 0, 560, 60, 0);
+		s.eng.enc(970, 240, s.eng.WATERFLOW, 0);
+		s.eng.enc(1030, 380, s.eng.FISH, 0);
+		earth(1040, 160, 160);
+		s.eng.enc(1400, 340, s.eng.SAVEFLAG, 1);
+		s.eng.aec(1700, 360, s.eng.ZIEN, 0);
+		s.eng.enc(1900, 180, s.eng.FISH, 0);
+		s.eng.enc(2200, 350, s.eng.WARPBOX, 0);
+	}
+
+	// Stage 3, floor 1, through the pot: a sloped ceiling, walkers, save flag 2 and the goal.
+	void stage3_1() {
+		s.stage_length = 1400;
+		s.stageimgtype = 2;
+		s.stagesoundtype = 2;
+		earth(0, 400, 2100);
+		s.eg.ea[s.eg.eac(480, 0, 240, 200, 0)].downtype = -1;
+		s.eng.aec(700, 360, s.eng.ZIEN, 0);
+		s.eng.enc(1000, 340, s.eng.SAVEFLAG, 2);
+		s.eng.aec(1300, 360, s.eng.ZIEN, 3);
+		s.eng.enc(1600, 260, s.eng.GOALFLAG, 0);
+	}
+
+	// Stage 4, floor 1 (map point 5), snow: snowman trap, tank and ice water, flag, igloo, goal.
+	void stage4_1() {
+		s.stage_length = 2400;
+		s.stageimgtype = 3;
+		earth(0, 400, 1100);
+		s.eng.tc(560, 240, 2502, 0);
+		s.eng.enc(700, 340, s.eng.SNOWMAN, 0);
+		s.eng.enc(1040, 340, s.eng.COLDTANK, 0);
+		s.eng.enc(1160, 460, s.eng.ICEWATER, 0);
+		earth(1220, 400, 1880);
+		s.eng.enc(1500, 340, s.eng.SAVEFLAG, 1);
+		s.eng.aec(1700, 360, s.eng.ZIEN, 0);
+		s.eng.enc(2000, 372, s.eng.IGLOO, 0);
+		s.eng.enc(2600, 260, s.eng.GOALFLAG, 0);
+	}
+
 	// Stage 8 (map point 6): the second boss's arena, where it talks and calls the race.
 	void stage8() {
 		s.stagesoundtype = 2;
@@ -218,6 +285,52 @@ public class Stage {
 		s.eng.enc(2800, 340, s.eng.SAVEFLAG, 1);
 		s.eng.aec(3800, 360, s.eng.ZIEN, 0);
 		s.eng.enc(5560, 260, s.eng.GOALFLAG, 0);
+	}
+
+	// Stage 5 (map point 7): hint 7, windmills, a rotating bar overhead, walkers, a flag, the goal.
+	void stage5() {
+		s.stage_length = 2800;
+		s.stageimgtype = 5;
+		earth(0, 400, 3500);
+		s.eg.blc(200, 260, 1, 7);
+		s.eng.enc(520, 280, s.eng.WINDMILL, 0);
+		s.eng.aec(800, 360, s.eng.ZIEN, 0);
+		s.eng.enc(1100, 180, s.eng.ROTATION, 40);
+		s.eng.enc(1500, 340, s.eng.SAVEFLAG, 1);
+		s.eng.enc(1900, 280, s.eng.WINDMILL, 0);
+		s.eng.aec(2300, 360, s.eng.ZIEN, 0);
+		s.eng.enc(3000, 260, s.eng.GOALFLAG, 0);
+	}
+
+	// Stage 6 (map point 8): ladder, flag, switch and its block wall, bomb and a hard wall, the pot.
+	void stage6() {
+		s.stage_length = 2400;
+		s.stagesoundtype = 2;
+		earth(0, 400, 800);
+		s.eng.enc(780, 320, s.eng.LADDER, 0);
+		earth(800, 240, 600);
+		earth(1400, 400, 1640);
+		s.eng.enc(1500, 340, s.eng.SAVEFLAG, 1);
+		s.eng.enc(1660, 340, s.eng.SWITCH1, 0);
+		for (int i = 0; i < 4; i++) {
+			s.eg.blc(1840, 240 + i * 40, s.eg.SWITCH1, 0);
+		}
+		s.eng.aec(2150, 360, s.eng.BOMB2, 0);
+		for (int i = 0; i < 4; i++) {
+			s.eg.blc(2300, 240 + i * 40, -1, 0);
+		}
+		s.eng.enc(2600, 350, s.eng.WARPBOX, 0);
+	}
+
+	// Stage 6, floor 1, reached only through the pot: a ladder up to the goal's ledge.
+	void stage6_1() {
+		s.stage_length = 640;
+		s.stagesoundtype = 2;
+		earth(0, 400, 500);
+		s.eng.enc(480, 320, s.eng.LADDER, 0);
+		earth(500, 240, 900);
+		s.eng.aec(320, 360, s.eng.ZIEN, 0);
+		s.eng.enc(880, 100, s.eng.GOALFLAG, 0);
 	}
 
 	// Stage 11 (map point 9): the third boss's arena; it lands at x 80 and starts the battle.
