@@ -68,6 +68,7 @@ namespace DxLibDLL {
 			form.BackColor = Color.Black;
 			if (windowed == 0) {
 				form.FormBorderStyle = FormBorderStyle.None;
+				form.Bounds = Screen.PrimaryScreen.Bounds;
 				form.WindowState = FormWindowState.Maximized;
 			}
 			form.KeyDown += (o, e) => key(e.KeyCode, true);
@@ -177,6 +178,7 @@ namespace DxLibDLL {
 		public static int DrawRotaGraph(int x, int y, double scale, double angle, int h, int trans, int turn) {
 			Bitmap b = graph(h);
 			if (b == null) return -1;
+			if (scale == 0) return 0;
 			GraphicsState st = bg.Save();
 			bg.TranslateTransform(x, y);
 			bg.RotateTransform((float)(angle * 180 / Math.PI));
