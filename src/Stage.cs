@@ -154,7 +154,7 @@ public class Stage {
 		s.eg.blc(400, 260, 0, 0);
 		s.eng.aec(600, 360, s.eng.ZIEN, 0);
 		earth(980, 400, 720);
-		s.eng.aec(1200, 360, s.eng.ZIEN, 0);
+		s.eng.aec(1360, 360, s.eng.ZIEN, 0);
 		s.eng.enc(1280, 340, s.eng.SAVEFLAG, 1);
 		s.eg.blc(1400, 260, 1, 2);
 		s.eng.enc(1520, 350, s.eng.WARPBOX, 0);
@@ -163,8 +163,8 @@ public class Stage {
 		s.eg.blc(1960, 260, 0, 0);
 		s.eg.blc(2000, 260, 0, 0);
 		s.eng.aec(2200, 360, s.eng.ZIEN, 3);
-		earth(2400, 320, 200);
-		earth(2700, 400, 900);
+		earth(2300, 320, 300);
+		earth(2680, 400, 920);
 		s.eng.aec(2800, 360, s.eng.ZIEN, 0);
 		s.eng.enc(3000, 260, s.eng.GOALFLAG, 0);
 		deco(200, s.efg.FLOWER);
@@ -279,7 +279,7 @@ public class Stage {
 		s.stagesoundtype = 2;
 		earth(0, 400, 6100);
 		s.eng.enc(200, 340, s.eng.BOSS2, 1);
-		s.eng.aec(1200, 360, s.eng.ZIEN, 0);
+		s.eng.aec(1360, 360, s.eng.ZIEN, 0);
 		s.eng.aec(2200, 360, s.eng.ZIEN, 0);
 		s.eng.enc(2800, 340, s.eng.SAVEFLAG, 1);
 		s.eng.aec(3800, 360, s.eng.ZIEN, 0);
