@@ -128,12 +128,10 @@ public class Stage {
 	// the script's jumps, something to pick up at 460 and 760, and the goal.
 	void stage99() {
 		s.stage_length = 3600;
-		s.stagesoundtype = 8;
 		earth(0, 400, 4400);
 		s.eng.enc(700, 360, s.eng.ZIEN, 0);
 		s.eng.aec(1042, 330, s.eng.CANNONBULLET, 0);
 		s.eng.enc(1200, 380, s.eng.GRASS, 0);
-
 		s.eng.enc(1570, 360, s.eng.JUMPMUSHROOM, 0);
 		s.eng.enc(2520, 360, s.eng.JUMPMUSHROOM, 0);
 		s.eng.aec(2900, 360, s.eng.ZIEN, 0);

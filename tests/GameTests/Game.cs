@@ -128,7 +128,7 @@ public class Game {
 			}
 			jump |= !ground;
 			foreach (Enemy e in s.eng.en) {
-				if (e.on != 0 && e.traptype == 0 && (e.blockflag == 0 || e.blockflag == 3) && e.x + e.w / 2 > s.pl.x - 10 && e.x - e.w / 2 - s.pl.x < 70 && Math.Abs(e.y - s.pl.y) < 80) {
+				if (e.on != 0 && (e.traptype == 0 || e.traptype == 1999) && (e.blockflag == 0 || e.blockflag == 3) && e.x + e.w / 2 > s.pl.x - 10 && e.x - e.w / 2 - s.pl.x < 70 && Math.Abs(e.y - s.pl.y) < 80) {
 					jump = true;
 				}
 			}
