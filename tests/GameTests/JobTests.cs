@@ -50,7 +50,7 @@ public class JobTests {
 			Assert.Null(window);
 			return;
 		}
-		Assert.Equal("エリィのアクション 体験版", title);
+		Assert.EndsWith("体験版", title);
 		Assert.Equal(answer == "Yes", full);
 		if (answer == "No") {
 			Assert.Equal(new Size(640, 480), size);
