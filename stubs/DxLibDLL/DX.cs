@@ -35,7 +35,7 @@ namespace DxLibDLL {
 		class Window : Form {
 			protected override bool IsInputKey(Keys k) { return true; }
 		}
-		class Sound { public int playing, loop, vol = 255; }
+		class Sound { public int playing, vol = 255; }
 
 		static int windowed, closed;
 		static string title = "";
@@ -240,7 +240,6 @@ namespace DxLibDLL {
 			Sound so = sound(h);
 			if (so == null) return -1;
 			so.playing = 1;
-			so.loop = type == DX_PLAYTYPE_LOOP ? 1 : 0;
 			return 0;
 		}
 		public static int StopSoundMem(int h) {
