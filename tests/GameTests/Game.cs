@@ -9,8 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Runs the program as MainFrame joins it, a frame at a time, in the library's window. Each game
-// runs in a fresh folder that holds a copy of gamedata/ and an empty system/; sound files, which
-// the game ships without, are made empty where a test names them.
+// runs in a fresh folder that holds a copy of gamedata/ and an empty system/.
 public class Game {
 	static string top = find_top();
 	public string dir;
@@ -20,19 +19,15 @@ public class Game {
 	// The hints shown while play ran.
 	public System.Collections.Generic.List<int> hints = new System.Collections.Generic.List<int>();
 
-	public Game(params string[] sounds) : this(folder(), sounds) {
+	public Game() : this(folder()) {
 	}
 	// The next start of the program in the same folder.
 	public static Game again(string dir) {
-		return new Game(dir, new string[0]);
+		return new Game(dir);
 	}
-	Game(string dir, string[] sounds) {
+	Game(string dir) {
 		this.dir = dir;
 		Directory.SetCurrentDirectory(dir);
-		foreach (string f in sounds) {
-			Directory.CreateDirectory(Path.GetDirectoryName("gamedata/sound/" + f));
-			File.WriteAllBytes("gamedata/sound/" + f, new byte[0]);
-		}
 		DX.DxLib_End();
 		DX.ChangeWindowMode(1);
 		DX.DxLib_Init();

@@ -61,7 +61,7 @@ public class JobTests {
 	// 2. The logo fades in, the chime plays at 45, a key skips to the fade-out, and the demo begins.
 	[Fact]
 	public void logo_chimes_and_a_key_skips_to_the_title_demo() {
-		Game gm = new Game("se/logo.wav");
+		Game gm = new Game();
 		Summary s = gm.s;
 		Assert.Equal(s.LOGO, s.gametype);
 		gm.frames(1);
@@ -110,7 +110,7 @@ public class JobTests {
 	// at once, Key config opens it, and going back to the title saves the settings.
 	[Fact]
 	public void options_change_and_save_the_settings() {
-		Game gm = new Game("bgm/stage8_1.ogg", "bgm/stage8_2.ogg");
+		Game gm = new Game();
 		Summary s = gm.s;
 		gm.to_option();
 		gm.key(Keys.Right);
@@ -350,8 +350,15 @@ public class JobTests {
 	// 16. Music per screen and sound effects go through the library with the chosen volumes.
 	[Fact]
 	public void music_and_effects_play_at_the_chosen_volumes() {
-		Game gm = new Game("bgm/stage8_1.ogg", "bgm/stage8_2.ogg", "bgm/stage7_1.ogg", "bgm/stage7_2.ogg", "bgm/stage1_1.ogg", "bgm/stage1_2.ogg", "se/jump.wav");
+		Game gm = new Game();
 		Summary s = gm.s;
+		string[] se = (string[])Game.field(s.so, "se_name");
+		for (int i = 0; i < se.Length; i++) {
+			Assert.True(se[i] == "" || s.so.se_box[i] != -1, se[i]);
+		}
+		foreach (string[] b in (string[][])Game.field(s.so, "bgm_name")) {
+			Assert.True(b[0] == "" || s.so.load_sound2(b[0], b[1]) != -1, b[0]);
+		}
 		s.bgm_vol = 60;
 		s.se_vol = 50;
 		Assert.True(gm.until(() => s.gametype == s.TITLEPUSH, 300));
