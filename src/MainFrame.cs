@@ -308,7 +308,7 @@ public class MainFrame {
 					}
 				}
 				for(int i=0;i<s.eg.block_max;i++) {
-					if(s.eg.bl[i].on != 0 && s.eg.ea[i].layer==layer) {
+					if(s.eg.bl[i].on != 0 && s.eg.bl[i].layer==layer) {
 						s.eg.bl[i].draw();
 					}
 				}
@@ -379,7 +379,7 @@ public class MainFrame {
 					}
 				}
 				int block_num=0;
-				for(i=0;i<s.eg.earth_max;i++) {
+				for(i=0;i<s.eg.block_max;i++) {
 					if(s.eg.bl[i].on != 0) {
 						block_num++;
 					}

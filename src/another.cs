@@ -1360,7 +1360,7 @@ public class Another
                 {
                     if (s.eg.bl[cnt2].on != 0)
                     {
-                        if (s.eg.ea[cnt2].layer == cnt)
+                        if (s.eg.bl[cnt2].layer == cnt)
                         {
                             s.eg.bl[cnt2].draw();
                         }
