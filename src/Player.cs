@@ -1131,8 +1131,8 @@ outflag = 1;
                                 }
                                 // Hitting the underside while rising reverses ay, so the player
                                 // bounces down.
-                                if (ay < 0 && yy - hh / 2 >= y2 + h2 - 16 && yy - hh / 2 <= y2 + h2) {
-                                    y = y2 + h2 + hh / 2 + 1;
+                                if (ay < 0 && yy - hh / 2 >= y2 + h2 - 16 - h2 / 2 && yy - hh / 2 <= y2 + h2 - h2 / 2) {
+                                    y = y2 + h2 + hh / 2 + 1 - h2 / 2;
                                     ay = -ay;
                                 }
                             }

@@ -247,6 +247,18 @@ public class RuleTests {
 		Assert.True(s.hint_wait < 0);
 		gm.frames(2);
 		Assert.NotEqual(x, walker.x);
+		// A solid block in the air stops a jump at its underside.
+		s.pl.x = 300;
+		gm.frames(30);
+		Enemy lid = s.eng.en[s.eng.enc(300, (int)s.pl.y - 100, s.eng.BLOCKFAKE2, 0)];
+		float top = s.pl.y;
+		Game.down(Keys.X, true);
+		for (int i = 0; i < 30; i++) {
+			gm.frames(1);
+			top = Math.Min(top, s.pl.y - s.pl.h / 2);
+		}
+		Game.down(Keys.X, false);
+		Assert.InRange(top, lid.y + lid.h / 2 - 8, lid.y + lid.h / 2 + 2);
 	}
 
 	// A pit kills; after a save flag the restart begins at the flag, also after dying on floor 1
