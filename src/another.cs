@@ -984,11 +984,10 @@ public class Another
                         s.so.bgm_chvol(-1, 0, 59);
                     }
                 }
-                // A step is taken only if the target index stays inside the array, is no more than
-                // one past the highest cleared stage, and has a map point. On success go_flag
-                // stays set, so the walker goes on to the next point in the same direction once
-                // this walk ends.
-                if (go_flag != 0 && movepoint >= 0 && movepoint < 15 && s.clear_stage + 1 >= movepoint + go_flag && worldmovepoint[movepoint + go_flag][0] != 0)
+                // A step is taken only by a standing walker while its direction is held, and only if
+                // the target index stays inside the array, is no more than one past the highest
+                // cleared stage, and has a map point. go_flag stays set for the facing alone.
+                if (go_flag != 0 && free[2] < 0 && input.rinput(0, go_flag > 0 ? 0 : 2) != 0 && movepoint >= 0 && movepoint < 15 && s.clear_stage + 1 >= movepoint + go_flag && worldmovepoint[movepoint + go_flag][0] != 0)
                 {
                     // Walk time = distance / 6 px per frame. For example, going from point 1
                     // (120,380) to point 2 (370,300) is about 262 px, so 43 frames.
@@ -1537,12 +1536,12 @@ public class Another
             {
                 g.turn();
             }
-            // The walking sprite is drawn without the camera offset while the standing sprite is
-            // offset, and 11 walk frames change every 4 ticks.
+            // Both sprites are drawn with the camera offset, and 11 walk frames change every 4
+            // ticks.
             if (free[2] >= 1)
             {
                 int img_num = free[7] / 4 % 11;
-                g.drawImage(im.img[0][1][img_num], x, y - 4, 1, 0);
+                g.drawImage(im.img[0][1][img_num], x + drw_x, y - 4, 1, 0);
             }
             else
             {

@@ -191,8 +191,8 @@ public class JobTests {
 		Assert.True(gm.until(() => s.gametype == s.OPTION, 60));
 	}
 
-	// 7. The world map: the walker moves only to unlocked points, point 10 refuses entry, and
-	// confirm enters the stage of the point.
+	// 7. The world map: the walker moves one point a press, only to unlocked points, point 10
+	// refuses entry, and confirm enters the stage of the point.
 	[Fact]
 	public void world_map_walks_to_unlocked_points_and_enters_stages() {
 		Game gm = new Game();
@@ -205,6 +205,8 @@ public class JobTests {
 		gm.frames(60);
 		Assert.Equal(1, s.an.movepoint);
 		s.clear_stage = 1;
+		gm.frames(60);
+		Assert.Equal(1, s.an.movepoint);
 		gm.key(Keys.Right);
 		gm.frames(60);
 		Assert.Equal(2, s.an.movepoint);
@@ -220,9 +222,13 @@ public class JobTests {
 		gm.key(Keys.Left);
 		gm.frames(60);
 		Assert.Equal(1, s.an.movepoint);
+		s.clear_stage = 5;
+		gm.key(Keys.Right);
+		gm.frames(60);
+		Assert.Equal(2, s.an.movepoint);
 		gm.key(Keys.Z);
 		Assert.True(gm.until(() => s.gametype == s.ACTION, 70));
-		Assert.Equal(1, s.stage);
+		Assert.Equal(2, s.stage);
 	}
 
 	// 8. Stage 1 played from the map: the player runs and jumps past walkers and pits, the camera
