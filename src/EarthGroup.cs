@@ -108,10 +108,10 @@ public class EarthGroup {
 		}
 
 		// back_flag covers a single create only; the reversed index ii is returned, because i
-		// counts from the front.
+		// counts from the front, and a full pool gives earth_max here too.
 		if(back_flag != 0){
 			back_flag = 0;
-			return ii;
+			return i < earth_max ? ii : i;
 		}
 
 		return i;
@@ -148,7 +148,7 @@ public class EarthGroup {
 
 		if(back_flag != 0){
 			back_flag = 0;
-			return ii;
+			return i < block_max ? ii : i;
 		}
 
 		return i;

@@ -596,8 +596,8 @@ public class ImageSave
     }
 
     /// <summary>
-    /// Replaces the short-lived background set. Every stored handle other than -1 is freed first,
-    /// then haikei1 and haikei2 from bg/type{type2}/ are loaded as 32-frame strips into
+    /// Replaces the short-lived background set. Every stored handle is freed first and its slot
+    /// set to -1, then haikei1 and haikei2 from bg/type{type2}/ are loaded as 32-frame strips into
     /// shortimg[0][0] and [0][1]. Only type 0 loads anything.
     /// </summary>
     public void shortload(int type, int type2)
@@ -608,9 +608,10 @@ public class ImageSave
             {
                 for (int k = 0; k < ImageSave.NUMBER_2; k++)
                 {
-                    if (this.shortimg[i][j][k] != -1)
+                    if (this.shortimg[i][j][k] > 0)
                     {
                         this.g.delete_graph(this.shortimg[i][j][k]);
+                        this.shortimg[i][j][k] = -1;
                     }
                 }
             }
