@@ -217,9 +217,8 @@ public class Menu : SuperMove
 						
 						int f_cursor_select = cursor_select;
 						
-						// Rows 1 to 4 write the key into slot 0 of their button; row 5 passes this
-						// check but writes nothing.
-						if (1 <= f_cursor_select && f_cursor_select <= 5) {
+						// Rows 1 to 4 write the key into slot 0 of their button.
+						if (1 <= f_cursor_select && f_cursor_select <= 4) {
 							
 							
 							int key_value = input.key_box1;
@@ -401,11 +400,11 @@ public class Menu : SuperMove
 				
 				if (select_next_on == 1)
 				{	//左右カーソル
-					int on2_tehom = 5;
-					int on2_syukus = 2;
 					// tehom -1 checks key index 2 (left), tehom 1 checks key 0 (right);
 					// select_hoge ends as -1, 0 or 1.
 					for (int tehom = -1; tehom <= 1; tehom += 2) {
+						int on2_tehom = 5;
+						int on2_syukus = 2;
 						int push_i = 0;
 						if (tehom == -1) {
 							push_i = 2;
@@ -421,9 +420,8 @@ public class Menu : SuperMove
 								select_hoge = -1; //左キーは-1
 							}
 						}
-						// The hold threshold is reassigned inside the loop, so left is checked
-						// against 5 for the first test but right against 16, and the long-hold
-						// repeat uses 16 with a step of 4.
+						// Both keys are first checked against a hold of 5; the long-hold repeat
+						// uses 16 with a step of 4.
 						on2_tehom = 16;
 						on2_syukus = 4;
 						if (input.rinput(2,push_i) >= on2_tehom) {
