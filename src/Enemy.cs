@@ -1128,7 +1128,7 @@ public class Enemy : Decision {
 							for (int i1 = 0; i1 < s.eng.enemy_max; i1++) {
 								if (num != i1 && s.eng.en [i1].on != 0 && s.eng.en [i1].player_have == 0) {
 									if (s.eng.en [i1].type == s.eng.ZIEN || s.eng.en [i1].type == s.eng.JUMPMUSHROOM) {
-										if (s.eng.en [i1].x + s.eng.en [i1].w / 2 + jx >= x - w / 2 && s.eng.en [i1].x - s.eng.en [i1].w / 2 - jx <= x + w / 2 && s.eng.en [i1].y + s.eng.en [i1].h / 2 + jy >= y - h / 2) {
+										if (s.eng.en [i1].x + s.eng.en [i1].w / 2 + jx >= x - w / 2 && s.eng.en [i1].x - s.eng.en [i1].w / 2 - jx <= x + w / 2 && s.eng.en [i1].y + s.eng.en [i1].h / 2 + jy >= y - h / 2 && s.eng.en [i1].y - s.eng.en [i1].h / 2 - jy <= y + h / 2 + jt) {
 											s.eng.en [i1].type2 = s.eng.en [i1].type;
 
 											s.eng.en [i1].type = s.eng.ENEMYICE;
@@ -3218,7 +3218,7 @@ public class Enemy : Decision {
 											if (s.eng.en [j].type2 == 1 || s.eng.en [j].type2 == 2) {
 												if (s.eng.en [j].tm % 12 == 0) {
 													s.eng.back ();
-													int ss = s.eng.enc ((int)s.eng.en [j].x, (int)s.eng.en [j].y, s.eng.ENEMYSHOT, j);
+													int ss = s.eng.enc ((int)s.eng.en [j].x, (int)s.eng.en [j].y, s.eng.ENEMYSHOT, 0);
 													s.eng.en [ss].th = m.search (s.eng.en [j].x, s.eng.en [j].y, s.pl.x, s.pl.y) - (-90 + s.eng.en [j].type2 * 60);
 													s.eng.en [ss].sp = 3;
 

@@ -1044,11 +1044,11 @@ outflag = 1;
                         // bottom. Traps (blockflag 3) use the full boxes.
                         samawari = -8;
                         int samawari2 = -12;
+                        if (s.eng.en[i].blockflag == 3) {
+                            samawari = 0;
+                            samawari2 = 0;
+                        }
                         if (xx + ww / 2 >= x2 - w2 / 2 - samawari && xx - ww / 2 <= x2 + w2 / 2 + samawari) {
-                            if (s.eng.en[i].blockflag == 3) {
-                                samawari = 0;
-                                samawari2 = 0;
-                            }
                             if (yy + hh / 2 >= y2 - h2 / 2 - samawari2 && yy - hh / 2 <= y2 + h2 / 2 + samawari2 && s.eng.en[i].norangwait <= 0) {
                                 // traptype 2000 and up (outside blockflag 3) triggers traphit
                                 // instead of killing the player.
