@@ -47,8 +47,8 @@ public class Decision : SuperMove
                         int ph = h;
                         int ex = (int)s.eg.ea[i].x;
                         int ey = (int)s.eg.ea[i].y;
-                        int ew = (int)s.eg.ea[i].w;
-                        int eh = (int)s.eg.ea[i].h;
+                        int ew = s.eg.ea[i].w;
+                        int eh = s.eg.ea[i].h;
                         int eut = s.eg.ea[i].uptype;
                         int edt = s.eg.ea[i].downtype;
                         // u trims the landing x range on slopes, and u2 trims every platform by 6
@@ -100,8 +100,8 @@ public class Decision : SuperMove
                                         // effects are created at its centre.
                                         s.eg.ea[i].destroy();
                                         // create falling platform
-                                        int cx = (int)s.eg.ea[i].x + (int)s.eg.ea[i].w / 2;
-                                        int cy = (int)s.eg.ea[i].y + (int)s.eg.ea[i].h / 2;
+                                        int cx = (int)s.eg.ea[i].x + s.eg.ea[i].w / 2;
+                                        int cy = (int)s.eg.ea[i].y + s.eg.ea[i].h / 2;
                                         // j takes only the values -1 and 1, so exactly two
                                         // LIFTBREAK effects are made, one per direction.
                                         for (int j = -1; j <= 1; j += 2)
@@ -211,8 +211,8 @@ public class Decision : SuperMove
                     int ph = h;
                     int bx = (int)s.eg.bl[i].x;
                     int by = (int)s.eg.bl[i].y;
-                    int bw = (int)s.eg.bl[i].w;
-                    int bh = (int)s.eg.bl[i].h;
+                    int bw = s.eg.bl[i].w;
+                    int bh = s.eg.bl[i].h;
                     // A negative he widens the landing x range by 2 px on each side.
                     int he = -2;
                     int block = 0;
@@ -385,8 +385,8 @@ public class Decision : SuperMove
                 int ph = h;
                 int ex = (int)s.eg.ea[i].x;
                 int ey = (int)s.eg.ea[i].y;
-                int ew = (int)s.eg.ea[i].w;
-                int eh = (int)s.eg.ea[i].h;
+                int ew = s.eg.ea[i].w;
+                int eh = s.eg.ea[i].h;
                 int eut = s.eg.ea[i].uptype;
                 int edt = s.eg.ea[i].downtype;
                 // The margins are narrower than in decision, which uses u2 = 6, so contact is

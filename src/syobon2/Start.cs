@@ -40,7 +40,7 @@ namespace syobon2{
 		/// Returns 1 for Yes (full screen), 0 for No (windowed, the default button), 2 for Cancel
 		/// or closing the box (quit).
 		/// </summary>
-		static System.Int32 init_dialog(){
+		static int init_dialog(){
 		  int tf;
 		  tf=0;
 		  System.Windows.Forms.DialogResult res = 
