@@ -141,29 +141,29 @@ public class EnemyGroup
 	/// </summary>
 	public  int enemyCreate(int x,int y,int type,int type2) {
 		int i = 0;
-		int hoge = 0;
+		int slot = 0;
 		for (i = 0; i < enemy_max; i++) {
-			hoge = i;
+			slot = i;
 			if (back_flag == 1) {
-				hoge = enemy_max - i - 1;
+				slot = enemy_max - i - 1;
 			}
-			if (en[hoge].on == 0) {
-				en[hoge].init();
-				en[hoge].on = 1;
-				en[hoge].x = x;
-				en[hoge].y = y;
-				en[hoge].type = type;
-				en[hoge].type2 = type2;
+			if (en[slot].on == 0) {
+				en[slot].init();
+				en[slot].on = 1;
+				en[slot].x = x;
+				en[slot].y = y;
+				en[slot].type = type;
+				en[slot].type2 = type2;
 				// num is set so the enemy knows its own slot index; trapCreate never sets it, and
 				// does not set type or type2.
-				en[hoge].num = hoge;
-				en[hoge].create();
+				en[slot].num = slot;
+				en[slot].create();
 				break;
 			}
 		}
 		if (back_flag != 0) {
 			back_flag = 0;
-			return hoge;
+			return slot;
 		}
 		return i;
 	}
@@ -176,28 +176,28 @@ public class EnemyGroup
 	
 	public int trapCreate(int x,int y,int type,int type2) {
 		int i = 0;
-		int hoge = 0;
+		int slot = 0;
 		for (i = 0; i < enemy_max; i++) {
-			hoge = i;
+			slot = i;
 			if (back_flag == 1) {
-				hoge = enemy_max - i - 1;
+				slot = enemy_max - i - 1;
 			}
-			if (en[hoge].on == 0) {
-				en[hoge].init();
-				en[hoge].on = 1;
-				en[hoge].x = x;
-				en[hoge].y = y;
+			if (en[slot].on == 0) {
+				en[slot].init();
+				en[slot].on = 1;
+				en[slot].x = x;
+				en[slot].y = y;
 				// Traps use the same pool as enemies, so many traps leave fewer free slots for
 				// enemies.
-				en[hoge].traptype = type;
-				en[hoge].traptype2 = type2;
-				en[hoge].create();
+				en[slot].traptype = type;
+				en[slot].traptype2 = type2;
+				en[slot].create();
 				break;
 			}
 		}
 		if (back_flag != 0) {
 			back_flag = 0;
-			return hoge;
+			return slot;
 		}
 		return i;
 	}
@@ -210,27 +210,27 @@ public class EnemyGroup
 	
 	public  int aenemyCreate(int x,int y,int type,int type2) {
 		int i = 0;
-		int hoge = 0;
+		int slot = 0;
 		for (i = 0; i < aenemy_max; i++) {
-			hoge = i;
+			slot = i;
 			if (back_flag == 1) {
-				hoge = aenemy_max - i - 1;
+				slot = aenemy_max - i - 1;
 			}
-			if (ae[hoge].on == 0) {
-				ae[hoge].init();
-				ae[hoge].on = 1;
-				ae[hoge].x = x;
-				ae[hoge].y = y;
-				ae[hoge].type = type;
-				ae[hoge].type2 = type2;
-				ae[hoge].num = hoge;
-				ae[hoge].create();
+			if (ae[slot].on == 0) {
+				ae[slot].init();
+				ae[slot].on = 1;
+				ae[slot].x = x;
+				ae[slot].y = y;
+				ae[slot].type = type;
+				ae[slot].type2 = type2;
+				ae[slot].num = slot;
+				ae[slot].create();
 				break;
 			}
 		}
 		if (back_flag != 0) {
 			back_flag = 0;
-			return hoge;
+			return slot;
 		}
 		return i;
 	}

@@ -350,7 +350,7 @@ public class Menu : SuperMove
 			
 			
 			//上下カーソル
-			int select_hoge = 0;
+			int select_dir = 0;
 			if (select_next_on >= 1) {
 				if (input.rinput(1,1) != 0) {
 					cursor_select--;
@@ -388,20 +388,19 @@ public class Menu : SuperMove
 				
 				
 				//カーソル制御
-				int a_unity_input_max = unity_input_max;
-				if (cursor_select > a_unity_input_max) {
+				if (cursor_select > unity_input_max) {
 					cursor_select = 0;
 				}
 				if (cursor_select < 0) {
-					cursor_select = a_unity_input_max;
+					cursor_select = unity_input_max;
 				}
 				
-				select_hoge = 0;
+				select_dir = 0;
 				
 				if (select_next_on == 1)
 				{	//左右カーソル
 					// tehom -1 checks key index 2 (left), tehom 1 checks key 0 (right);
-					// select_hoge ends as -1, 0 or 1.
+					// select_dir ends as -1, 0 or 1.
 					for (int tehom = -1; tehom <= 1; tehom += 2) {
 						int on2_tehom = 5;
 						int on2_syukus = 2;
@@ -414,10 +413,10 @@ public class Menu : SuperMove
 								input.key_push_tm[push_i][0] -= on2_syukus;
 							}
 							if (push_i == 0) {
-								select_hoge = 1; //右キーは１
+								select_dir = 1; //右キーは１
 							}
 							if (push_i == 2) {
-								select_hoge = -1; //左キーは-1
+								select_dir = -1; //左キーは-1
 							}
 						}
 						// Both keys are first checked against a hold of 5; the long-hold repeat
@@ -426,7 +425,7 @@ public class Menu : SuperMove
 						on2_syukus = 4;
 						if (input.rinput(2,push_i) >= on2_tehom) {
 							input.key_push_tm[push_i][0] -= on2_syukus;
-							select_hoge = tehom;
+							select_dir = tehom;
 						}
 					}
 				}
@@ -436,30 +435,29 @@ public class Menu : SuperMove
 				
 				
 				if (type == s.meg.KEYCONFIGMENU) {
-					int hoge0000 = select_hoge;
-					if (hoge0000 != 0) {
+					if (select_dir != 0) {
 						if (cursor_select == 0) {
-							s.pad_num += hoge0000;
+							s.pad_num += select_dir;
 							s.so.se_play(82);
 							s.so.se_wait(82,0);
 						}
 						if (cursor_select == 5) {
-							s.autodush += hoge0000;
+							s.autodush += select_dir;
 							s.so.se_play(82);
 							s.so.se_wait(82,0);
 						}
 						// Values wrap instead of clamping: pad_num runs 1 to 4 (4 +1 gives 1),
 						// autodush 0 to 1.
-						for (int hoge000 = 0; hoge000 <= 8; hoge000++) {
+						for (int row = 0; row <= 8; row++) {
 							int mm = 0;
 							int minnum = 0;
 							int maxnum = 0;
-							if (hoge000 == 0) {
+							if (row == 0) {
 								mm = s.pad_num;
 								minnum = 1;
 								maxnum = 4;
 							}
-							if (hoge000 == 5) {
+							if (row == 5) {
 								mm = s.autodush;
 								minnum = 0;
 								maxnum = 1;
@@ -472,10 +470,10 @@ public class Menu : SuperMove
 							if (mm > maxnum) {
 								mm = minnum;
 							}
-							if (hoge000 == 0) {
+							if (row == 0) {
 								s.pad_num = mm;
 							}
-							if (hoge000 == 5) {
+							if (row == 5) {
 								s.autodush = mm;
 							}
 						}
@@ -483,41 +481,40 @@ public class Menu : SuperMove
 				}
 				
 				if (type == s.meg.OPTIONMENU) {
-					int hoge0000 = select_hoge;
-					if (hoge0000 != 0) {
+					if (select_dir != 0) {
 						int cg = 0;
 						if (cursor_select == 0) {
 							// Volumes move by 10 and wrap: 100 + 10 gives 0, 0 - 10 gives 100.
-							s.bgm_vol += hoge0000 * 10;
+							s.bgm_vol += select_dir * 10;
 							s.so.se_play(82);
 							s.so.se_wait(82,0);
 							cg = 1;
 						}
 						if (cursor_select == 1) {
-							s.se_vol += hoge0000 * 10;
+							s.se_vol += select_dir * 10;
 							s.so.se_play(82);
 							s.so.se_wait(82,0);
 						}
 						if (cursor_select == 2) {
-							s.draw_count_max += hoge0000;
+							s.draw_count_max += select_dir;
 							s.so.se_play(82);
 							s.so.se_wait(82,0);
 						}
-						for (int hoge000 = 0; hoge000 <= 8; hoge000++) {
+						for (int row = 0; row <= 8; row++) {
 							int mm = 0;
 							int minnum = 0;
 							int maxnum = 0;
-							if (hoge000 == 0) {
+							if (row == 0) {
 								mm = s.bgm_vol;
 								minnum = 0;
 								maxnum = 100;
 							}
-							if (hoge000 == 1) {
+							if (row == 1) {
 								mm = s.se_vol;
 								minnum = 0;
 								maxnum = 100;
 							}
-							if (hoge000 == 2) {
+							if (row == 2) {
 								mm = s.draw_count_max;
 								minnum = 1;
 								maxnum = 3;
@@ -528,13 +525,13 @@ public class Menu : SuperMove
 							if (mm > maxnum) {
 								mm = minnum;
 							}
-							if (hoge000 == 0) {
+							if (row == 0) {
 								s.bgm_vol = mm;
 							}
-							if (hoge000 == 1) {
+							if (row == 1) {
 								s.se_vol = mm;
 							}
-							if (hoge000 == 2) {
+							if (row == 2) {
 								s.draw_count_max = mm;
 							}
 						}
@@ -613,10 +610,10 @@ public class Menu : SuperMove
 			if (type == s.meg.OPTIONMENU) {
 				int draw_x = (int)n + 50;
 				int draw_y = (int)r + 16;
-				int hoge = 7;
+				int master_num = 7;
 				g.setfont(3);
 				g.str("→",draw_x - 60,draw_y + cursor_select * 40);
-				for (int n2 = 0; n2 <= hoge; n2++) {
+				for (int n2 = 0; n2 <= master_num; n2++) {
 					unity_draw_st1[n2] = "";
 					unity_draw_st2[n2] = "";
 				}
@@ -637,10 +634,10 @@ public class Menu : SuperMove
 				
 				g.sc(255);
 				
-				for (int n2 = 0; n2 <= hoge; n2++) {
-					int hoge2 = 40;
-					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * hoge2);
-					g.str(unity_draw_st2[n2],draw_x + 240,draw_y + n2 * hoge2);
+				for (int n2 = 0; n2 <= master_num; n2++) {
+					int row_h = 40;
+					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * row_h);
+					g.str(unity_draw_st2[n2],draw_x + 240,draw_y + n2 * row_h);
 				}
 				g.setfont(0);
 			}
@@ -651,10 +648,10 @@ public class Menu : SuperMove
 			if (type == s.meg.KEYCONFIGMENU) {
 				int draw_x = (int)n + 50;
 				int draw_y = (int)r + 16;
-				int hoge = 7;
+				int master_num = 7;
 				g.setfont(3);
 				g.str("→",draw_x - 60,draw_y + cursor_select * 40);
-				for (int n2 = 0; n2 <= hoge; n2++) {
+				for (int n2 = 0; n2 <= master_num; n2++) {
 					unity_draw_st1[n2] = "";
 					unity_draw_st2[n2] = "";
 				}
@@ -688,10 +685,10 @@ public class Menu : SuperMove
 				
 				g.sc(255);
 				
-				for (int n2 = 0; n2 <= hoge; n2++) {
-					int hoge2 = 40;
-					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * hoge2);
-					g.str(unity_draw_st2[n2],draw_x + 360,draw_y + n2 * hoge2);
+				for (int n2 = 0; n2 <= master_num; n2++) {
+					int row_h = 40;
+					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * row_h);
+					g.str(unity_draw_st2[n2],draw_x + 360,draw_y + n2 * row_h);
 				}
 				g.setfont(0);
 			}
@@ -701,19 +698,19 @@ public class Menu : SuperMove
 			if (type == s.meg.TITLEMENU) {
 				int draw_x = (int)n + 50;
 				int draw_y = (int)r + 16;
-				int hoge = 7;
+				int master_num = 7;
 				g.setfont(3);
 				g.str("→",draw_x - 60,draw_y + cursor_select * 40);
-				for (int n2 = 0; n2 <= hoge; n2++) {
+				for (int n2 = 0; n2 <= master_num; n2++) {
 					unity_draw_st1[n2] = "";
 				}
 				unity_draw_st1[0] = "スタート";
 				unity_draw_st1[1] = "オプション";
 				unity_draw_st1[2] = "終了";
 				g.sc(255);
-				for (int n2 = 0; n2 <= hoge; n2++) {
-					int hoge2 = 40;
-					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * hoge2);
+				for (int n2 = 0; n2 <= master_num; n2++) {
+					int row_h = 40;
+					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * row_h);
 				}
 				g.setfont(0);
 			}
@@ -744,8 +741,8 @@ public class Menu : SuperMove
 				g.sc(255);
 				
 				for (int n2 = 0; n2 <= master_num; n2++) {
-					int hoge2 = 56;
-					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * hoge2);
+					int row_h = 56;
+					g.str(unity_draw_st1[n2],draw_x,draw_y + n2 * row_h);
 				}
 				g.setfont(0);
 				
