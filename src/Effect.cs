@@ -129,11 +129,11 @@ s.efg.ef[rtn].layer = 1;
 if (tm % (wv * 2) == 0) { s.so.se_play(91);s.so.se_wait(91,1); }
 }
 }
-if (tm == 80) { s.efg.back();int zid = s.efg.efc((int)x,(int)y,s.efg.SHOCKWAVE,0);s.efg.ef[zid].layer = 1; }
+if (tm == 80) { s.efg.back();int ef_num = s.efg.efc((int)x,(int)y,s.efg.SHOCKWAVE,0);s.efg.ef[ef_num].layer = 1; }
 if (tm == 140) {
 g.swing_set(1,12,60);
 s.so.se_play(90);
-s.efg.back();int zid = s.efg.efc((int)x,(int)y,s.efg.CEXPLODE,0);s.efg.ef[zid].layer = 1;
+s.efg.back();int ef_num = s.efg.efc((int)x,(int)y,s.efg.CEXPLODE,0);s.efg.ef[ef_num].layer = 1;
 }
 if (tm >= 400) { destroy(); }
 }

@@ -1558,9 +1558,8 @@ public class Enemy : Decision {
 					if (type == s.eng.SPRINKLER) {
 						// Spawns a water drop every 3 ticks.
 						if (tm % 3 == 0) {
-							int ef8;
-							ef8 = s.efg.efc ((int)x, (int)(y - 10), s.efg.WATER1, 0);
-							s.efg.ef [ef8].layer = 3;
+							int ef_num = s.efg.efc ((int)x, (int)(y - 10), s.efg.WATER1, 0);
+							s.efg.ef [ef_num].layer = 3;
 						}
 
 						// Lifts anything within 28 px sideways and up to 240 px above; the player
@@ -1750,8 +1749,8 @@ public class Enemy : Decision {
 						}
 
 						if (free [0] >= 1 && free [0] <= 30 * 2 && free [0] % 4 == 0) {
-							int mh314 = s.efg.efc ((int)x, (int)y, s.efg.SNOW, 10);
-							s.efg.ef [mh314].layer = 4;
+							int ef_num = s.efg.efc ((int)x, (int)y, s.efg.SNOW, 10);
+							s.efg.ef [ef_num].layer = 4;
 						}
 					}
 
@@ -1906,9 +1905,9 @@ public class Enemy : Decision {
 										type2 = 2;
 										ay = 0;
 
-										int ef99 = s.eng.enc ((int)(x - 0), -60, s.eng.NEEDLEDOWN, 0);
-										s.eng.en [ef99].w = 320;
-										s.eng.en [ef99].fly = 0;
+										int en_num = s.eng.enc ((int)(x - 0), -60, s.eng.NEEDLEDOWN, 0);
+										s.eng.en [en_num].w = 320;
+										s.eng.en [en_num].fly = 0;
 									}
 									if (type2 == 3) {
 										type2 = 2;
@@ -2162,16 +2161,16 @@ public class Enemy : Decision {
 						if (free [0] == 1) {
 							s.so.se_play (23);
 
-							int ef978 = 0;
+							int slot = 0;
 							if (type2 == 0) {
-								ef978 = s.eng.enc ((int)x, (int)(y + 24), s.eng.ZIEN, 0);
-								s.eng.en [ef978].ay = -9;
+								slot = s.eng.enc ((int)x, (int)(y + 24), s.eng.ZIEN, 0);
+								s.eng.en [slot].ay = -9;
 							}
 							if (type2 == 1) {
-								ef978 = s.eng.enc ((int)x, (int)(y + 24), s.eng.ENEMYICE, s.eng.ZIEN);
-								s.eng.en [ef978].ay = -6;
+								slot = s.eng.enc ((int)x, (int)(y + 24), s.eng.ENEMYICE, s.eng.ZIEN);
+								s.eng.en [slot].ay = -6;
 
-								s.eng.en [ef978].free [2] = 1;
+								s.eng.en [slot].free [2] = 1;
 							}
 
 							// Released by traps 2502/2503; type 0 throws out a live walker, type 1
@@ -2184,11 +2183,11 @@ public class Enemy : Decision {
 							ey = (int)y;
 
 							for (int i = -1; i <= 1; i += 2) {
-								ef978 = s.efg.efc (ex, ey, s.efg.SNOWBREAK, i);
-								s.efg.ef [ef978].layer = 3;
+								slot = s.efg.efc (ex, ey, s.efg.SNOWBREAK, i);
+								s.efg.ef [slot].layer = 3;
 
-								ef978 = s.efg.efc (ex, ey, s.efg.SNOWBREAK, i * 2);
-								s.efg.ef [ef978].layer = 3;
+								slot = s.efg.efc (ex, ey, s.efg.SNOWBREAK, i * 2);
+								s.efg.ef [slot].layer = 3;
 							}
 						}
 					}
@@ -2289,7 +2288,7 @@ public class Enemy : Decision {
 
 								s.pl.type = s.pl.STICK;
 
-								int ef55 = s.eng.enc ((int)(s.pl.x + 480), (int)(s.pl.y - 5), s.eng.CANNONBULLET, 1);
+								s.eng.enc ((int)(s.pl.x + 480), (int)(s.pl.y - 5), s.eng.CANNONBULLET, 1);
 								s.so.se_play (21);
 							}
 						}
@@ -2348,8 +2347,8 @@ public class Enemy : Decision {
 								this.free [1] = -1;
 								s.talksave [0] = 1;
 							} else {
-								int ef970 = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
-								s.efg.ef [ef970].free [0] = this.num;
+								int ef_num = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
+								s.efg.ef [ef_num].free [0] = this.num;
 							}
 						}
 
@@ -2387,8 +2386,8 @@ public class Enemy : Decision {
 								s.hint_on (10);
 							}
 							if (jpatan_tm == 201) {
-								int ef970 = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
-								s.efg.ef [ef970].free [0] = this.num;
+								int ef_num = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
+								s.efg.ef [ef_num].free [0] = this.num;
 							}
 							if (jpatan_tm == 240) {
 								s.pl.autoplay = 0;
@@ -2411,8 +2410,8 @@ public class Enemy : Decision {
 								s.so.se_play (1);
 
 								s.eng.back ();
-								int ef9 = s.eng.enc ((int)this.x, (int)this.y, s.eng.BSPLINTERALL, 0);
-								s.eng.en [ef9].ay = -1 - m.rand (8);
+								int en_num = s.eng.enc ((int)this.x, (int)this.y, s.eng.BSPLINTERALL, 0);
+								s.eng.en [en_num].ay = -1 - m.rand (8);
 							}
 							if (jpatan_tm >= 320) {
 								this.free [1] = 2;
@@ -2741,8 +2740,8 @@ public class Enemy : Decision {
 									s.hint_on (11);
 								}
 								if (jpatan_tm == 160 + 1) {
-									int ef970 = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
-									s.efg.ef [ef970].free [0] = this.num;
+									int ef_num = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
+									s.efg.ef [ef_num].free [0] = this.num;
 								}
 
 								if (jpatan_tm == 240) {
@@ -2957,8 +2956,8 @@ public class Enemy : Decision {
 							}
 
 							if (tm == 0) {
-								int ef970 = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
-								s.efg.ef [ef970].free [0] = this.num;
+								int ef_num = s.efg.efc (0, 0, s.efg.BOSSLIFE, 0);
+								s.efg.ef [ef_num].free [0] = this.num;
 							}
 
 							if (tm >= 40) {
@@ -4580,28 +4579,19 @@ public class Enemy : Decision {
 
 
 			if (this.type == s.eng.ITEM1) {
-				int nfg0 = 1;
-				if (nfg0 == 1) {
-					g.sc (240, 240, 240);
-					g.drawRect (camposx, camposy, w, h, 1, 0);
-				}
+				g.sc (240, 240, 240);
+				g.drawRect (camposx, camposy, w, h, 1, 0);
 			}
 
 			if (s.decision_draw == 1) {
-				int nfg = 1;
-				if (nfg == 1) {
-					g.sc (240, 240, 240);
-					g.drawRect (camposx, camposy, w, h, 1, 0);
-				}
+				g.sc (240, 240, 240);
+				g.drawRect (camposx, camposy, w, h, 1, 0);
 			}
 
 			if (this.traptype >= 2000) {
 				if (s.decision_draw == 1) {
-					int nfg1 = 1;
-					if (nfg1 == 1) {
-						g.sc (240, 120, 220);
-						g.drawRect (camposx, camposy, w, h, 1, 0);
-					}
+					g.sc (240, 120, 220);
+					g.drawRect (camposx, camposy, w, h, 1, 0);
 				}
 			}
 			if (explode_break_tm >= 0) {
