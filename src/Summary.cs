@@ -429,7 +429,7 @@ public class Summary
                 if (this.an.movepoint > this.clear_stage)
                 {
                     this.clear_stage = this.an.movepoint;
-                    this.an.apppear_tm = 1;
+                    this.an.appear_tm = 1;
                     this.input.wait(180);
                 }
                 // Saving here runs after clear_stage has been raised, so the unlock is stored.

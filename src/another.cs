@@ -29,7 +29,7 @@ public class Another
     public int go_flag = 0;
     string battle_mes_str = "";
     int battle_mes_tm = 0;
-    public int apppear_tm = 0;
+    public int appear_tm = 0;
 
     Misc m;
     MainCanvas g;
@@ -112,7 +112,7 @@ public class Another
         mapset(11, 1520, 20);
         go_flag = 0;
 
-        apppear_tm = 0;
+        appear_tm = 0;
     }
 
     /// <summary>
@@ -1028,16 +1028,16 @@ public class Another
                 // Fade timer for a newly unlocked marker. It climbs 4 per frame once something
                 // sets it to 1 or more, and stops at 735 (480 + 255). The sound plays once, in the
                 // 3-unit window just past 540.
-                if (apppear_tm >= 1)
+                if (appear_tm >= 1)
                 {
                     int speed = 4;
-                    apppear_tm += speed;
+                    appear_tm += speed;
                     int chk = 480 / 60 * 60;
-                    if (apppear_tm > 255 + chk)
+                    if (appear_tm > 255 + chk)
                     {
-                        apppear_tm = 255 + chk;
+                        appear_tm = 255 + chk;
                     }
-                    if (apppear_tm > chk + 60 && apppear_tm < chk + 60 + 3)
+                    if (appear_tm > chk + 60 && appear_tm < chk + 60 + 3)
                     {
                         s.so.se_play(49);
                     }
@@ -1462,14 +1462,14 @@ public class Another
                 if (cnt >= 1)
                 {
                     // Only markers up to one past the highest cleared stage are drawn. The newest
-                    // marker fades with apppear_tm − 480. A timer of 0 gives −480, which is
+                    // marker fades with appear_tm − 480. A timer of 0 gives −480, which is
                     // treated as fully shown, so the marker appears at once when no fade was
                     // started.
                     if (s.clear_stage + 1 >= cnt)
                     {
                         if (s.clear_stage + 1 == cnt)
                         {
-                            int aa = apppear_tm - 480;
+                            int aa = appear_tm - 480;
                             if (aa == -480)
                             {
                                 aa = 255;
@@ -1494,7 +1494,7 @@ public class Another
 
                         if (s.clear_stage == cnt)
                         {
-                            int aa = apppear_tm - 480;
+                            int aa = appear_tm - 480;
                             if (aa == -480)
                             {
                                 aa = 255;
