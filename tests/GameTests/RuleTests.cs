@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using DxLibDLL;
 using Xunit;
 
-// The rules the jobs rest on: Misc's angles and random ranges, Input's channels and lock,
+// The rules those rest on: Misc's angles and random ranges, Input's channels and lock,
 // MainCanvas's placement, the background, and the stages' build, restart and play rules.
 public class RuleTests {
 	// sin_r is -r·sin in degrees (y grows downward), and stepping along search's heading reaches

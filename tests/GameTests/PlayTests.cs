@@ -7,9 +7,9 @@ using System.Windows.Forms;
 using DxLibDLL;
 using Xunit;
 
-// One test for each job the program offers (shared/jobs.md), run the way MainFrame joins the code.
-public class JobTests {
-	// 1. The screen question, then the window: full screen, a 640x480 window, or no window at all.
+// One test for each thing the program offers, run the way MainFrame joins the code.
+public class PlayTests {
+	// The screen question, then the window: full screen, a 640x480 window, or no window at all.
 	[Theory]
 	[InlineData("Yes")]
 	[InlineData("No")]
@@ -58,7 +58,7 @@ public class JobTests {
 		Assert.True(window.IsDisposed);
 	}
 
-	// 2. The logo fades in, the chime plays at 45, a key skips to the fade-out, and the demo begins.
+	// The logo fades in, the chime plays at 45, a key skips to the fade-out, and the demo begins.
 	[Fact]
 	public void logo_chimes_and_a_key_skips_to_the_title_demo() {
 		Game gm = new Game();
@@ -73,7 +73,7 @@ public class JobTests {
 		Assert.True(gm.until(() => s.gametype == s.TITLEPUSH, 60));
 	}
 
-	// 3. The title demo builds stage 99, plays it by itself to the goal, loops, and a key opens the menu.
+	// The title demo builds stage 99, plays it by itself to the goal, loops, and a key opens the menu.
 	[Fact]
 	public void title_demo_plays_stage_99_by_itself_until_a_key() {
 		Game gm = new Game();
@@ -91,7 +91,7 @@ public class JobTests {
 		Assert.Equal(s.TITLE, s.gametype);
 	}
 
-	// 4. The title menu: Start fades to the world map, Option opens the options.
+	// The title menu: Start fades to the world map, Option opens the options.
 	[Fact]
 	public void title_menu_starts_the_map_or_opens_the_options() {
 		Game gm = new Game();
@@ -106,7 +106,7 @@ public class JobTests {
 		Assert.Equal(gm.s.OPTION, gm.s.gametype);
 	}
 
-	// 5. Options: volumes step by 10 and wrap, the draw count wraps 1..3, the music volume is applied
+	// Options: volumes step by 10 and wrap, the draw count wraps 1..3, the music volume is applied
 	// at once, Key config opens it, and going back to the title saves the settings.
 	[Fact]
 	public void options_change_and_save_the_settings() {
@@ -143,7 +143,7 @@ public class JobTests {
 		Assert.True(gm.until(() => gm.s.gametype == gm.s.KEYCONFIG, 60));
 	}
 
-	// 6. Key config: the pad number wraps, a pad button rebinds a row and then acts as that key,
+	// Key config: the pad number wraps, a pad button rebinds a row and then acts as that key,
 	// AUTODUSH toggles, 初期化 restores the defaults, and back returns to the options.
 	[Fact]
 	public void key_config_rebinds_a_pad_button() {
@@ -191,7 +191,7 @@ public class JobTests {
 		Assert.True(gm.until(() => s.gametype == s.OPTION, 60));
 	}
 
-	// 7. The world map: the walker moves one point a press, only to unlocked points, point 10
+	// The world map: the walker moves one point a press, only to unlocked points, point 10
 	// refuses entry, and confirm enters the stage of the point.
 	[Fact]
 	public void world_map_walks_to_unlocked_points_and_enters_stages() {
@@ -231,7 +231,7 @@ public class JobTests {
 		Assert.Equal(2, s.stage);
 	}
 
-	// 8. Stage 1 played from the map: the player runs and jumps past walkers and pits, the camera
+	// Stage 1 played from the map: the player runs and jumps past walkers and pits, the camera
 	// follows, and the goal walks the player off and returns to the map with the next point open and
 	// the game saved.
 	[Fact]
@@ -248,7 +248,7 @@ public class JobTests {
 		Assert.Equal(1, File.ReadAllBytes("system/savedata.dat")[40]);
 	}
 
-	// 9. In the trial, stage 2's goal shows the trial-clear picture instead of unlocking more, and a
+	// In the trial, stage 2's goal shows the trial-clear picture instead of unlocking more, and a
 	// key returns to the logo.
 	[Fact]
 	public void trial_ends_at_stage_2s_goal() {
@@ -267,7 +267,7 @@ public class JobTests {
 		Assert.Equal(1, s.clear_stage);
 	}
 
-	// 10. Down on a warp pot sinks the player and moves to floor 1 (stages 1, 3 and 6).
+	// Down on a warp pot sinks the player and moves to floor 1 (stages 1, 3 and 6).
 	[Theory]
 	[InlineData(1, 1)]
 	[InlineData(4, 3)]
@@ -287,7 +287,7 @@ public class JobTests {
 		Assert.Equal(1, s.pl.on);
 	}
 
-	// 11. The pause menu dims the game; resume, retry (a life spent and saved) and back to title.
+	// The pause menu dims the game; resume, retry (a life spent and saved) and back to title.
 	[Fact]
 	public void pause_menu_resumes_retries_and_leaves() {
 		Game gm = new Game();
@@ -311,7 +311,7 @@ public class JobTests {
 		Assert.True(gm.until(() => s.gametype == s.TITLEPUSH, 70));
 	}
 
-	// 12. Settings, key bindings, progress and life are saved and read back at the next start; a
+	// Settings, key bindings, progress and life are saved and read back at the next start; a
 	// missing file is made.
 	[Fact]
 	public void save_file_is_made_and_read_back() {
@@ -332,7 +332,7 @@ public class JobTests {
 		Assert.Equal(new[] { 40, 70, 2, 3, 0, 1024, 1, -3 }, new[] { n.bgm_vol, n.se_vol, n.draw_count_max, n.pad_num, n.autodush, next.input.input_save_box[1][0], n.clear_stage, n.life });
 	}
 
-	// 15. The staff roll scrolls, a key speeds it to the end, THE END shows, and a key returns to the
+	// The staff roll scrolls, a key speeds it to the end, THE END shows, and a key returns to the
 	// logo.
 	[Fact]
 	public void staff_roll_then_the_end_then_the_logo() {
@@ -353,7 +353,7 @@ public class JobTests {
 		Assert.True(gm.until(() => s.gametype == s.LOGO, 120));
 	}
 
-	// 16. Music per screen and sound effects go through the library with the chosen volumes.
+	// Music per screen and sound effects go through the library with the chosen volumes.
 	[Fact]
 	public void music_and_effects_play_at_the_chosen_volumes() {
 		Game gm = new Game();
@@ -384,7 +384,7 @@ public class JobTests {
 		Assert.Equal((int)(255F * 50 * 50 / 100 / 100), Game.volume(s.so.se_box[0]));
 	}
 
-	// 13. Each boss stage, entered behind the trial as the map does: the intro and its hints, then
+	// Each boss stage, entered behind the trial as the map does: the intro and its hints, then
 	// the fight: BOSS1 back to the map, BOSS2 into the race and its goal, BOSS3 into the command
 	// battle, the last boss into the shooting stage and, beaten, the staff roll.
 	[Theory]
@@ -462,7 +462,7 @@ public class JobTests {
 		Assert.Equal(hint, gm.hints[0]);
 	}
 
-	// 14. The command battle: commands per character, the turn plays with HP and messages, a loss
+	// The command battle: commands per character, the turn plays with HP and messages, a loss
 	// restarts the battle, a win shows the banner.
 	[Fact]
 	public void command_battle_plays_turns_restarts_on_a_loss_and_shows_a_win() {
