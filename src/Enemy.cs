@@ -1307,16 +1307,16 @@ public class Enemy : Decision {
 						}
 
 						{
-							int mc1;
-							float mc3;
+							int r;
+							float deg;
 							if (type2 >= 1 && type2 <= 9) {
-								mc1 = free [2];
-								mc3 = s.eng.en [free [0]].free2 [0] + free [3];
+								r = free [2];
+								deg = s.eng.en [free [0]].free2 [0] + free [3];
 
 								// If the hub is gone the splinter stays where it last was.
 								if (s.eng.en [free [0]].on != 0) {
-									x = free2 [0] + m.cos_r (mc1, mc3);
-									y = free2 [1] + m.sin_r (mc1, mc3);
+									x = free2 [0] + m.cos_r (r, deg);
+									y = free2 [1] + m.sin_r (r, deg);
 								}
 							}
 							if (type2 == 21) {
@@ -1685,8 +1685,8 @@ public class Enemy : Decision {
 							free [0] = 2;
 
 
-							int efx = s.eng.enc ((int)x, (int)y, s.eng.FROG, 50);
-							s.eng.en [efx].ay = 0;
+							int en_num = s.eng.enc ((int)x, (int)y, s.eng.FROG, 50);
+							s.eng.en [en_num].ay = 0;
 						}
 						if (free [0] == 2) {
 							ay += s.gravity / 3;
@@ -2436,8 +2436,8 @@ public class Enemy : Decision {
 							}
 
 							// Extra sliding shards at 200, 270 and 340 of this state.
-							int efb = 200;
-							if (jpatan_tm == efb + 0 || jpatan_tm == efb + 70 || jpatan_tm == efb + 140) {
+							int shard_tm = 200;
+							if (jpatan_tm == shard_tm + 0 || jpatan_tm == shard_tm + 70 || jpatan_tm == shard_tm + 140) {
 								s.so.se_play (1);
 								s.so.se_wait (1, 0);
 
@@ -2452,9 +2452,9 @@ public class Enemy : Decision {
 							// 120 ticks.
 							if (jpatan_tm % 120 == 0 && s.pl.x <= 60) {
 								s.eng.back ();
-								int ge2 = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
-								s.eng.en [ge2].th = m.search (x, y, s.pl.x, s.pl.y);
-								s.eng.en [ge2].sp = 6;
+								int en_num = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
+								s.eng.en [en_num].th = m.search (x, y, s.pl.x, s.pl.y);
+								s.eng.en [en_num].sp = 6;
 
 								s.so.se_play (1);
 								s.so.se_wait (1, 0);
@@ -2504,12 +2504,12 @@ public class Enemy : Decision {
 							}
 							if (jpatan_tm == 480 + 40) {
 								if (this.inversion == 1) {
-									float ui = m.search (x, y, s.pl.x, s.pl.y);
+									float aim_th = m.search (x, y, s.pl.x, s.pl.y);
 									for (int j = 0; j <= 0; j += 16) {
 										s.eng.back ();
-										int ge2 = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
-										s.eng.en [ge2].th = ui + j;
-										s.eng.en [ge2].sp = 6;
+										int en_num = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
+										s.eng.en [en_num].th = aim_th + j;
+										s.eng.en [en_num].sp = 6;
 									}
 
 									s.so.se_play (1);
@@ -2597,9 +2597,9 @@ public class Enemy : Decision {
 							if (jpatan == 4) {
 								if (jpatan_tm % 90 == 60) {
 									s.eng.back ();
-									int ge2 = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
-									s.eng.en [ge2].th = m.search (x, y, s.pl.x, s.pl.y);
-									s.eng.en [ge2].sp = 5;
+									int en_num = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
+									s.eng.en [en_num].th = m.search (x, y, s.pl.x, s.pl.y);
+									s.eng.en [en_num].sp = 5;
 
 									s.so.se_play (55);
 									s.so.se_wait (55, 0);
@@ -2608,9 +2608,9 @@ public class Enemy : Decision {
 							if (jpatan == 6) {
 								if (jpatan_tm % 90 == 60) {
 									s.eng.back ();
-									int ge2 = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
-									s.eng.en [ge2].th = m.search (x, y, s.pl.x, s.pl.y);
-									s.eng.en [ge2].sp = 6;
+									int en_num = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
+									s.eng.en [en_num].th = m.search (x, y, s.pl.x, s.pl.y);
+									s.eng.en [en_num].sp = 6;
 
 									s.so.se_play (55);
 									s.so.se_wait (55, 0);
@@ -2963,9 +2963,9 @@ public class Enemy : Decision {
 							if (tm >= 40) {
 								// Phase rises as hp falls: 168 hp gives 0, 150 gives 1, 45 gives
 								// 8; capped at 8.
-								int stage = (150 - hp) / 15 + 1;
-								if (stage > 8) {
-									stage = 8;
+								int phase = (150 - hp) / 15 + 1;
+								if (phase > 8) {
+									phase = 8;
 								}
 
 
@@ -2997,16 +2997,16 @@ public class Enemy : Decision {
 										this.ax = -maxx;
 									}
 
-									int jlenx = 120;
+									int jleny = 120;
 									int y_base = 240;
-									if (this.y <= y_base - jlenx) {
+									if (this.y <= y_base - jleny) {
 										this.free [5] = 1;
 									}
-									if (this.y >= y_base + jlenx) {
+									if (this.y >= y_base + jleny) {
 										this.free [5] = -1;
 									}
 
-									float spy = 0.04F + 0.008F * (stage + 1);
+									float spy = 0.04F + 0.008F * (phase + 1);
 									if (this.free [5] == 1) {
 										this.ay += spy;
 									}
@@ -3014,7 +3014,7 @@ public class Enemy : Decision {
 										this.ay -= spy;
 									}
 
-									float maxy = 2 + 0.2F * (stage + 1);
+									float maxy = 2 + 0.2F * (phase + 1);
 									if (this.ay > maxy) {
 										this.ay = maxy;
 									}
@@ -3069,7 +3069,7 @@ public class Enemy : Decision {
 								if (jpatan == 1) {
 									int janplen = 24;
 
-									if (stage >= 3 && stage <= 7) {
+									if (phase >= 3 && phase <= 7) {
 										janplen = 36;
 									}
 
@@ -3083,7 +3083,7 @@ public class Enemy : Decision {
 											s.so.se_play (55);
 											s.so.se_wait (55, 1);
 
-											if (stage >= 8) {
+											if (phase >= 8) {
 												s.eng.en [ss].type2 = 10;
 											}
 										}
@@ -3099,22 +3099,22 @@ public class Enemy : Decision {
 								if (jpatan == 2) {
 									for (int i = 0; i <= 72; i += 24) {
 										if (jpatan_tm % 120 == i) {
-											int spu_min = 36;
-											int max_x = -36;
-											int max_y = 36;
+											int step_th = 36;
+											int min_th = -36;
+											int max_th = 36;
 
-											if (stage <= 2) {
-												max_x = -18;
-												max_y = 18;
+											if (phase <= 2) {
+												min_th = -18;
+												max_th = 18;
 											}
-											if (stage >= 3 && stage <= 5) {
-												spu_min = 36;
+											if (phase >= 3 && phase <= 5) {
+												step_th = 36;
 											}
-											if (stage >= 6) {
-												spu_min = 24;
+											if (phase >= 6) {
+												step_th = 24;
 											}
 
-											for (int j = max_x; j <= max_y; j += spu_min) {
+											for (int j = min_th; j <= max_th; j += step_th) {
 												s.eng.back ();
 												int ss = s.eng.enc ((int)this.x, (int)this.y, s.eng.ENEMYSHOT, 0);
 												s.eng.en [ss].th = 180 + j;
@@ -3133,10 +3133,10 @@ public class Enemy : Decision {
 								}
 								if (jpatan == 3) {
 									int jslt = 30;
-									if (stage >= 3 && stage <= 5) {
+									if (phase >= 3 && phase <= 5) {
 										jslt = 40;
 									}
-									if (stage >= 6) {
+									if (phase >= 6) {
 										jslt = 50;
 									}
 
@@ -3150,11 +3150,11 @@ public class Enemy : Decision {
 											s.so.se_play (55);
 											s.so.se_wait (55, 1);
 
-											if (stage >= 3 && stage <= 5) {
+											if (phase >= 3 && phase <= 5) {
 												s.eng.en [ss].sp = 0;
 												s.eng.en [ss].asp = 0.05F;
 											}
-											if (stage >= 6) {
+											if (phase >= 6) {
 												s.eng.en [ss].sp = 0;
 												s.eng.en [ss].asp = 0.1F;
 											}
@@ -3171,10 +3171,10 @@ public class Enemy : Decision {
 										this.free [3] = 1;
 
 										this.free [7] = 0;
-										if (stage >= 3 && stage <= 5) {
+										if (phase >= 3 && phase <= 5) {
 											this.free [7] = 1;
 										}
-										if (stage >= 6) {
+										if (phase >= 6) {
 											this.free [7] = 2;
 										}
 									}
@@ -3288,9 +3288,9 @@ public class Enemy : Decision {
 										}
 									}
 
-									if (stage >= 2 && jpatan_tm >= 120) {
+									if (phase >= 2 && jpatan_tm >= 120) {
 										int jslt = 30;
-										if (stage >= 6) {
+										if (phase >= 6) {
 											jslt = 50;
 										}
 										for (int i = 0; i <= jslt; i += 10) {
@@ -3303,7 +3303,7 @@ public class Enemy : Decision {
 												s.so.se_play (55);
 												s.so.se_wait (55, 1);
 
-												if (stage >= 6) {
+												if (phase >= 6) {
 													s.eng.en [ss].sp = 6;
 												}
 											}
@@ -3330,10 +3330,10 @@ public class Enemy : Decision {
 
 									if (jpatan_tm == 40) {
 										int wayn = 15;
-										if (stage <= 2) {
+										if (phase <= 2) {
 											wayn = 24;
 										}
-										if (stage >= 6) {
+										if (phase >= 6) {
 											wayn = 6;
 										}
 
@@ -3344,13 +3344,13 @@ public class Enemy : Decision {
 											s.eng.en [ss].sp = 2.4F;
 											s.so.se_play (58);
 
-											if (stage <= 2) {
+											if (phase <= 2) {
 												s.eng.en [ss].sp = 0.3F;
 												s.eng.en [ss].asp = 0.06F;
 											}
 											// In late phases shots aimed back toward the left
 											// within 16 degrees start slow and accelerate.
-											if (stage >= 6 && i >= 180 - 16 && i <= 180 + 16) {
+											if (phase >= 6 && i >= 180 - 16 && i <= 180 + 16) {
 												s.eng.en [ss].sp = 0.2F;
 												s.eng.en [ss].type2 = 4;
 												s.eng.en [ss].asp = 0.02F;
@@ -3410,8 +3410,8 @@ public class Enemy : Decision {
 								}
 
 								if (jpatan_tm == 320) {
-									int oo = s.eng.enc (160, -320, s.eng.BOSS3, 2);
-									s.eng.en [oo].inversion = 1;
+									int en_num = s.eng.enc (160, -320, s.eng.BOSS3, 2);
+									s.eng.en [en_num].inversion = 1;
 								}
 
 								if (jpatan_tm == 480) {
@@ -3647,8 +3647,8 @@ public class Enemy : Decision {
 			this.on = 0;
 
 			// Spawns trap 1 next, 36 px lower.
-			int oo = s.eng.tc ((int)x, (int)(y + 36), 1, 0);
-			s.eng.en [oo].layer = 3;
+			int en_num = s.eng.tc ((int)x, (int)(y + 36), 1, 0);
+			s.eng.en [en_num].layer = 3;
 			s.so.se_play (1);
 			s.so.se_wait (1, 60);
 		}
@@ -3693,9 +3693,9 @@ public class Enemy : Decision {
 		if (traptype == 2005) {
 			on = 0;
 
-			int jx = s.eng.enc ((int)x + 40 * 2 + 40, 400, s.eng.ZIEN, 0);
-			s.eng.en [jx].y -= 16;
-			s.eng.en [jx].ay = -6.6F;
+			int en_num = s.eng.enc ((int)x + 40 * 2 + 40, 400, s.eng.ZIEN, 0);
+			s.eng.en [en_num].y -= 16;
+			s.eng.en [en_num].ay = -6.6F;
 
 			s.so.se_play (46);
 		}
@@ -3708,17 +3708,17 @@ public class Enemy : Decision {
 			on = 0;
 
 			for (int i = 1; i <= 3; i++) {
-				int jx = s.eng.enc ((int)x - 40 + 40 * i, 400, s.eng.ZIEN, 0);
-				s.eng.en [jx].y -= 16;
-				s.eng.en [jx].ay = -6.6F;
+				int en_num = s.eng.enc ((int)x - 40 + 40 * i, 400, s.eng.ZIEN, 0);
+				s.eng.en [en_num].y -= 16;
+				s.eng.en [en_num].ay = -6.6F;
 			}
 		}
 
 		if (traptype == 2008) {
 			on = 0;
 
-			int jz = s.eng.enc ((int)(x + 70), (int)(y + 60), s.eng.FROG, 2);
-			s.eng.en [jz].ay = -8;
+			int en_num = s.eng.enc ((int)(x + 70), (int)(y + 60), s.eng.FROG, 2);
+			s.eng.en [en_num].ay = -8;
 			s.so.se_play (19);
 		}
 		if (traptype == 2200) {
@@ -3765,10 +3765,10 @@ public class Enemy : Decision {
 		if (traptype == 2204) {
 			on = 0;
 
-			int ik = s.eng.enc ((int)x, -60, s.eng.NEEDLEDOWN, 0);
+			int en_num = s.eng.enc ((int)x, -60, s.eng.NEEDLEDOWN, 0);
 
-			s.eng.en [ik].type2 = 2;
-			s.eng.en [ik].fly = 1;
+			s.eng.en [en_num].type2 = 2;
+			s.eng.en [en_num].fly = 1;
 		}
 
 		if (traptype == 2205) {
@@ -3814,9 +3814,9 @@ public class Enemy : Decision {
 		if (traptype == 2302) {
 			on = 0;
 
-			int iy = s.eng.enc ((int)(x - 00), -60, s.eng.NEEDLEDOWN, 0);
-			s.eng.en [iy].w = 280;
-			s.eng.en [iy].fly = 0;
+			int en_num = s.eng.enc ((int)(x - 00), -60, s.eng.NEEDLEDOWN, 0);
+			s.eng.en [en_num].w = 280;
+			s.eng.en [en_num].fly = 0;
 		}
 		if (traptype == 2303) {
 			on = 0;
@@ -3834,24 +3834,24 @@ public class Enemy : Decision {
 			int iy = (int)y;
 
 			for (int i = 0; i <= 2; i++) {
-				int ix0 = s.eng.enc (ix - 40, (iy - 40) + i * 40, s.eng.SPLINTERALL, 80);
-				s.eng.en [ix0].layer = 3;
+				int en_num = s.eng.enc (ix - 40, (iy - 40) + i * 40, s.eng.SPLINTERALL, 80);
+				s.eng.en [en_num].layer = 3;
 			}
 		}
 		if (traptype == 2305) {
 			on = 0;
 
-			int i1 = s.eng.enc ((int)(x + 20), -240, s.eng.NEEDLEDOWN, 0);
-			s.eng.en [i1].w = 280;
-			s.eng.en [i1].fly = 0;
+			int en_num = s.eng.enc ((int)(x + 20), -240, s.eng.NEEDLEDOWN, 0);
+			s.eng.en [en_num].w = 280;
+			s.eng.en [en_num].fly = 0;
 		}
 
 		if (traptype == 2310) {
 			this.on = 0;
 
-			int oo = s.eng.enc (640 - 500, 312, s.eng.FROG, 0);
-			s.eng.en [oo].inversion = 1;
-			s.eng.en [oo].ay = -8;
+			int en_num = s.eng.enc (640 - 500, 312, s.eng.FROG, 0);
+			s.eng.en [en_num].inversion = 1;
+			s.eng.en [en_num].ay = -8;
 			s.so.se_play (19);
 		}
 
@@ -3891,10 +3891,10 @@ public class Enemy : Decision {
 
 			int jx = (int)x;
 			for (int i = 120; i <= 320; i += 40) {
-				int jy = s.eg.blc (jx - 180 + 80, i, -1, 0);
+				int bl_num = s.eg.blc (jx - 180 + 80, i, -1, 0);
 
-				s.eg.bl [jy].type = s.eg.APPEAR;
-				s.eg.bl [jy].hidden = 2;
+				s.eg.bl [bl_num].type = s.eg.APPEAR;
+				s.eg.bl [bl_num].hidden = 2;
 			}
 
 			s.eng.enc ((int)(x + 440), 180, s.eng.SNOWBALL, 0);
@@ -3957,14 +3957,14 @@ public class Enemy : Decision {
 		if (traptype == 2603) {
 			on = 0;
 
-			int oo = s.eng.enc ((int)(x + 50), 480, s.eng.ZIEN, 0);
-			s.eng.en [oo].ay = -12;
+			int en_num = s.eng.enc ((int)(x + 50), 480, s.eng.ZIEN, 0);
+			s.eng.en [en_num].ay = -12;
 		}
 		if (traptype == 2604) {
 			on = 0;
 
-			int oo = s.eng.enc ((int)(x + 80), 180, s.eng.KILLERFLOWER, 2);
-			s.eng.en [oo].ay = -8;
+			int en_num = s.eng.enc ((int)(x + 80), 180, s.eng.KILLERFLOWER, 2);
+			s.eng.en [en_num].ay = -8;
 		}
 		if (traptype == 2605) {
 			on = 0;
@@ -4131,9 +4131,9 @@ public class Enemy : Decision {
 			// Maps the 40-tick break countdown onto a 0..250 alpha range, so the object fades as
 			// it nears removal: 40 gives 250, 20 gives 125, 0 gives 0. The value is only applied
 			// while the countdown is non-negative.
-			int explode_tm = explode_break_tm * 250 / 40;
+			int explode_alpha = explode_break_tm * 250 / 40;
 			if (explode_break_tm >= 0) {
-				g.setClear (explode_tm);
+				g.setClear (explode_alpha);
 			}
 
 			int drawon = 0;
