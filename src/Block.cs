@@ -230,22 +230,22 @@ public class Block : SuperMove {
 				imagey = 14;	//14番目の飛ぶブロック用地面
 			}
 			//お饅頭ブロック
-			if(type == 1){
+			if(type == HINT){
 				image = 1;
 				imagey = 1;
 			}
 			//ヒント饅頭
-			if(type == 2){
+			if(type == SPLINTER){
 				image = 1;
 				imagey = 2;
 			}
 			//小饅頭ｾｯﾄ
-			if(type == 3){
+			if(type == s.eg.APPEAR){
 				image = 1;
 				imagey = 3;
 			}
 			//小饅頭、ヒント入り
-			if(type == 4){
+			if(type == s.eg.NONE){
 				image = 1;
 				imagey = 3;
 			}

@@ -313,7 +313,7 @@ public class Menu : SuperMove
 				if (input.rinput(1,4) != 0) {
 					s.so.se_play(80);
 					if (cursor_select == 0) {
-						s.gametype = 1;
+						s.gametype = s.ACTION;
 					}
 					if (cursor_select == 1) {
 						s.efg.efc(0,0,s.efg.FADE_OUT,48);
@@ -338,7 +338,7 @@ public class Menu : SuperMove
 					// Start only resumes once input_wait has run out, so one press that opened the
 					// pause menu does not close it at once.
 					if (input.input_wait <= 0) { //start二度押し防止
-						s.gametype = 1;
+						s.gametype = s.ACTION;
 					}
 				}
 				

@@ -551,7 +551,7 @@ outflag = 1;
                     }
                 }
             }
-            float speed, @as;
+            float speed, diag;
             if (type == SHOOTING && autoplay == 0) {
                 // Stage 10 floor 1 always faces right during shooting.
                 if (s.stage == 10 && s.floor == 1) {
@@ -560,19 +560,19 @@ outflag = 1;
                 speed = 5;
                 // 0.71 is close to 1/√2, so diagonal moves (5 × 0.71 ≈ 3.55 per axis) cover about
                 // the same distance as straight ones.
-                @as = 0.71F;
+                diag = 0.71F;
                 if (input.rinput(0, 0) != 0 && input.rinput(0, 1) != 0) {
-                    x += speed * @as;
-                    y -= speed * @as;
+                    x += speed * diag;
+                    y -= speed * diag;
                 } else if (input.rinput(0, 1) != 0 && input.rinput(0, 2) != 0) {
-                    x -= speed * @as;
-                    y -= speed * @as;
+                    x -= speed * diag;
+                    y -= speed * diag;
                 } else if (input.rinput(0, 2) != 0 && input.rinput(0, 3) != 0) {
-                    x -= speed * @as;
-                    y += speed * @as;
+                    x -= speed * diag;
+                    y += speed * diag;
                 } else if (input.rinput(0, 3) != 0 && input.rinput(0, 0) != 0) {
-                    x += speed * @as;
-                    y += speed * @as;
+                    x += speed * diag;
+                    y += speed * diag;
                 } else if (input.rinput(0, 0) != 0) {
                     x += speed;
                 } else if (input.rinput(0, 1) != 0) {
@@ -688,10 +688,10 @@ outflag = 1;
                     }
                 }
             }
-            // gametype 4 always returns to the start menu. In gametype 1, button 7 does so only
+            // BATTLE always returns to the start menu. In ACTION, button 7 does so only
             // after the input wait has run out.
-            if (((input.rinput(1, 7) != 0 && input.input_wait <= 0 && s.gametype == 1) ||
-                    s.gametype == 4)) {
+            if (((input.rinput(1, 7) != 0 && input.input_wait <= 0 && s.gametype == s.ACTION) ||
+                    s.gametype == s.BATTLE)) {
                 input.wait(2);
                 s.gametype = s.STARTMENU;
                 s.meg.init();

@@ -189,7 +189,7 @@ public class Summary
     {
         if (type == 1)
         {
-            this.gametype = 1;
+            this.gametype = this.ACTION;
             // Stages 1 and 6 restart from floor 0 when entered from floor 1.
             if (this.stage == 1)
             {
@@ -315,7 +315,7 @@ public class Summary
         if (type == 10)
         {
             this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.gametype = 4;
+            this.gametype = this.BATTLE;
             this.an.init();
         }
         if (type == 11)
@@ -385,7 +385,7 @@ public class Summary
             this.efg.ef[efc].free[2] = 80;
             this.stagestartwait = 80;
             this.input.wait(80);
-            this.gametype = 1;
+            this.gametype = this.ACTION;
             this.efg.back();
             this.efg.efc(0, 0, this.efg.GAME_START, 0);
         }
