@@ -223,16 +223,16 @@ public class Earth : SuperMove {
 				//ジェットコースター用テーブルなら例外
 				if(type2 != 30){
 					if(lift_sp < 0){
-						int s = 20;
+						int margin = 20;
 						// Wraps vertically with a 20px margin: going past -20 jumps to dh+20-ish,
 						// and the reverse also applies, so lifts loop forever. type2 30 is exempt.
-						if(y <= -s){
-							y += this.s.dh + s * 2;
+						if(y <= -margin){
+							y += s.dh + margin * 2;
 						}
 					} else if(lift_sp > 0){
-						int s = 20;
-						if(y >= this.s.dh + s){
-							y -= this.s.dh + s * 2;
+						int margin = 20;
+						if(y >= s.dh + margin){
+							y -= s.dh + margin * 2;
 						}
 					}
 				}

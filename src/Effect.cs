@@ -58,7 +58,7 @@ float vox1 = 1F,vox2 = 0.5F;
 float mymx = free2[2];
 // Eases x toward free2[2] at half a pixel per frame, snapping once within one pixel so it cannot
 // oscillate.
-if (x >= mymx + vox1) { x -= vox2; } else if (x <= mymx - vox1) { x += vox2; } else { x = mymx * 1F; }
+if (x >= mymx + vox1) { x -= vox2; } else if (x <= mymx - vox1) { x += vox2; } else { x = mymx; }
 free2[0] -= 0.008F;
 }
 if (type == s.efg.GAME_START) {
@@ -229,7 +229,7 @@ if (free[0] == 80) { x += wv; }
 if (type2 == 2) { free[2] -= 8; if (free[2] < 0) { free[2] = 0; } }
 if (type2 == 6) {
 if (free[0] <= 160) { x -= 1.20F; }
-if (free[0] == 00) { free[2] = (int)y; s.so.se_play(0); }
+if (free[0] == 0) { free[2] = (int)y; s.so.se_play(0); }
 if (free[0] <= 30) {
 // Half a sine arc over 30 frames, then a jump whose rise is capped so it never falls back.
 y = free[2] + m.sin_r(30F,free[0] * 180 / 30);
@@ -240,7 +240,7 @@ if (ay > 0F) { ay = 0F; }
 }
 }
 if (type2 == 9) {
-if (free[0] == 00) { x = 130F; y = -112F; }
+if (free[0] == 0) { x = 130F; y = -112F; }
 if (free[0] <= 30) { y += 11F; }
 if (free[0] == 30) { s.so.se_play(6); }
 if (free[0] >= 31 && free[0] <= 89) {
@@ -277,13 +277,13 @@ if (x >= 1000F) { destroy(); }
 // each edge; with none found it is removed.
 if (efset == 1) {
 int islabel = 0;
-for (int h = 0;h < s.eg.earth_max;h++) {
-if (s.eg.ea[h].on != 0 && s.eg.ea[h].uptype == 0 && s.eg.ea[h].type <= 1 && s.eg.ea[h].traptype == 0) {
+for (int i = 0;i < s.eg.earth_max;i++) {
+if (s.eg.ea[i].on != 0 && s.eg.ea[i].uptype == 0 && s.eg.ea[i].type <= 1 && s.eg.ea[i].traptype == 0) {
 int efx = (int)x, efy = (int)y;
-int eax = (int)s.eg.ea[h].x,eay = (int)s.eg.ea[h].y,eaw = s.eg.ea[h].w;
+int eax = (int)s.eg.ea[i].x,eay = (int)s.eg.ea[i].y,eaw = s.eg.ea[i].w;
 int voy = 0,xw = 6;
 if (efx >= eax + voy + xw && efx <= eax + eaw - voy - xw && efy < eay) {
-y = eay - this.h / 2;
+y = eay - h / 2;
 islabel = 1;
 break;
 }
@@ -465,7 +465,7 @@ if (cls < 0) { cls = 0; }if (cls > 255) { cls = 255; }
 g.setClear(cls);
 int exx = 240,eyy = 280;
 g.drawImage(im.img[0][0][0],exx,eyy,1.0F,0F);
-String stgstr = "ステージ " + s.stage;
+string stgstr = "ステージ " + s.stage;
 // Internal stage numbers are remapped to the order the player sees.
 if (s.stage == 9) { stgstr = "ステージ 3"; }
 if (s.stage == 3) { stgstr = "ステージ 4"; }

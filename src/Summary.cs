@@ -208,8 +208,8 @@ public class Summary
             this.st.stagestart();
             // Fades in over 48 and holds 80. stagestartwait and input.wait use the same 80, so
             // control returns when the fade ends.
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 80;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 80;
             this.stagestartwait = 80;
             this.input.wait(80);
             this.efg.back();
@@ -258,8 +258,8 @@ public class Summary
             this.meg.init();
             this.an.reset();
             this.an.tm = 0;
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 60;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 60;
             this.stagestartwait = 0;
             this.input.wait(60);
         }
@@ -300,8 +300,8 @@ public class Summary
             this.stage = 8;
             this.floor = 1;
             this.st.stagestart();
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 80;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 80;
             this.stagestartwait = 20;
             this.input.wait(20);
             int num = 0;
@@ -381,8 +381,8 @@ public class Summary
                 this.floor = 0;
             }
             this.st.stagestart();
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 80;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 80;
             this.stagestartwait = 80;
             this.input.wait(80);
             this.gametype = this.ACTION;
@@ -394,8 +394,8 @@ public class Summary
             this.stage = 10;
             this.floor = 1;
             this.st.stagestart();
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 60;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 60;
             this.stagestartwait = 0;
             this.input.wait(0);
         }
@@ -405,8 +405,8 @@ public class Summary
             this.meg.init();
             this.an.reset();
             this.an.tm = 0;
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 80;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 80;
             this.stagestartwait = 20;
             this.input.wait(80);
             this.an.free[2] = -1;
@@ -419,8 +419,8 @@ public class Summary
                 this.meg.init();
                 this.an.reset();
                 this.an.tm = 0;
-                efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-                this.efg.ef[efc].free[2] = 60;
+                ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+                this.efg.ef[ef_num].free[2] = 60;
                 this.input.wait(100);
             }
             else
@@ -442,8 +442,8 @@ public class Summary
             this.meg.init();
             this.an.reset();
             this.an.tm = 0;
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 60;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 60;
             this.input.wait(100);
         }
         if (type == 15)
@@ -474,8 +474,8 @@ public class Summary
             this.an.reset();
             this.an.tm = 0;
             this.efg.init();
-            int efc = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
-            this.efg.ef[efc].free[2] = 20;
+            int ef_num = this.efg.efc(0, 0, this.efg.FADE_IN, 48);
+            this.efg.ef[ef_num].free[2] = 20;
             this.stagestartwait = 0;
             this.input.wait(20);
         }
@@ -637,8 +637,7 @@ public class Summary
     private void staffrolestrset()
     {
         string[] roll = new string[41];
-        string text = "～スタッフロール～";
-        roll[0] = text;
+        roll[0] = "～スタッフロール～";
         roll[1] = "";
         roll[2] = "■製作に関わった人達";
         roll[3] = "";
@@ -679,11 +678,9 @@ public class Summary
         roll[38] = "";
         roll[39] = "";
         roll[40] = "Thank you for playing!";
-        string[] array = roll;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < roll.Length; i++)
         {
-            string text2 = array[i];
-            this.staffrolestr[i] = text2;
+            this.staffrolestr[i] = roll[i];
         }
     }
 }

@@ -952,14 +952,14 @@ public class Another
                 if(tm == 1)
                 {
                     s.so.bgm_stop();
-                    int se_num = 0, load_num = 7;
+                    int slot = 0, load_num = 7;
                     // Reloads the map music into channel 0 only if another track is loaded there,
                     // so returning to the map does not load it again.
-                    if(s.so.load_num[se_num] != load_num)
+                    if(s.so.load_num[slot] != load_num)
                     {
-                        s.so.bgm_load2(load_num, se_num);
+                        s.so.bgm_load2(load_num, slot);
                     }
-                    s.so.bgm_wait_play2(se_num, 60);
+                    s.so.bgm_wait_play2(slot, 60);
                 }
 
                 // Direction and stage entry are read only while standing still. go_flag keeps its
