@@ -8,9 +8,9 @@ public class ImageSave
 {
     private static int TYPE = 8;
 
-    private static int NUMBER_1 = 32;
+    private static int NUMBER = 32;
 
-    private static int NUMBER_2 = 32;
+    private static int FRAME = 32;
 
     public int[][][] img = new int[ImageSave.TYPE][][];
 
@@ -37,418 +37,416 @@ public class ImageSave
     {
         for (int i = 0; i < ImageSave.TYPE; i++)
         {
-            this.img[i] = new int[ImageSave.NUMBER_1][];
+            this.img[i] = new int[ImageSave.NUMBER][];
         }
         for (int j = 0; j < ImageSave.TYPE; j++)
         {
-            for (int k = 0; k < ImageSave.NUMBER_1; k++)
+            for (int k = 0; k < ImageSave.NUMBER; k++)
             {
-                this.img[j][k] = new int[ImageSave.NUMBER_2];
+                this.img[j][k] = new int[ImageSave.FRAME];
             }
         }
         for (int l = 0; l < 1; l++)
         {
-            this.shortimg[l] = new int[ImageSave.NUMBER_1][];
+            this.shortimg[l] = new int[ImageSave.NUMBER][];
         }
         for (int num = 0; num < 1; num++)
         {
-            for (int num2 = 0; num2 < ImageSave.NUMBER_1; num2++)
+            for (int num2 = 0; num2 < ImageSave.NUMBER; num2++)
             {
-                this.shortimg[num][num2] = new int[ImageSave.NUMBER_2];
+                this.shortimg[num][num2] = new int[ImageSave.FRAME];
             }
         }
-        string text = "gamedata/img/";
-        string text2 = "";
-        string text3 = "";
+        string root = "gamedata/img/";
+        string folder = "";
+        string file = "";
         int x_num = 1;
         int y_num = 1;
         for (int k = 0; k < ImageSave.TYPE; k++)
         {
-            for (int m = 0; m < ImageSave.NUMBER_1; m++)
+            for (int m = 0; m < ImageSave.NUMBER; m++)
             {
                 // Per-entry defaults: one frame, no file. A case only changes x_num when its image
                 // is a sprite sheet.
                 x_num = 1;
                 y_num = 1;
-                text3 = "";
+                file = "";
                 if (k == 0)
                 {
-                    text2 = "player/";
+                    folder = "player/";
                     if (m == 0)
                     {
-                        text3 = "player.png";
+                        file = "player.png";
                     }
                     if (m == 1)
                     {
-                        text3 = "playermove.png";
+                        file = "playermove.png";
                         x_num = 11;
                     }
                     if (m == 2)
                     {
-                        text3 = "player2.png";
+                        file = "player2.png";
                     }
                     if (m == 3)
                     {
-                        text3 = "playermove2.png";
+                        file = "playermove2.png";
                         x_num = 11;
                     }
                     if (m == 4)
                     {
-                        text3 = "playerout.png";
+                        file = "playerout.png";
                     }
                     if (m == 5)
                     {
-                        text3 = "playerladder.png";
+                        file = "playerladder.png";
                         x_num = 8;
                     }
                     // Entries 10 and up in category 0 sit directly under gamedata/img/, not in
                     // player/.
                     if (m >= 10)
                     {
-                        text2 = "";
+                        folder = "";
                     }
                     if (m == 10)
                     {
-                        text3 = "menu/point1.png";
+                        file = "menu/point1.png";
                     }
                     if (m == 11)
                     {
-                        text3 = "menu/point2.png";
+                        file = "menu/point2.png";
                     }
                     if (m == 14)
                     {
-                        text3 = "block2.png";
+                        file = "block2.png";
                     }
                     if (m == 15)
                     {
-                        text3 = "water1.png";
+                        file = "water1.png";
                     }
                     if (m == 16)
                     {
-                        text3 = "snowmini.png";
+                        file = "snowmini.png";
                     }
                     if (m == 18)
                     {
-                        text3 = "battlebg.png";
+                        file = "battlebg.png";
                     }
                     if (m == 20)
                     {
-                        text3 = "worldmap.png";
+                        file = "worldmap.png";
                         x_num = 8;
                     }
                     if (m == 21)
                     {
-                        text3 = "menu/window1.png";
+                        file = "menu/window1.png";
                     }
                     if (m == 22)
                     {
-                        text3 = "menu/window2.png";
+                        file = "menu/window2.png";
                     }
                     if (m == 24)
                     {
-                        text3 = "logo.png";
+                        file = "logo.png";
                     }
                     if (m == 25)
                     {
-                        text3 = "title.png";
+                        file = "title.png";
                     }
                     if (m == 26)
                     {
-                        text3 = "menu/trial.png";
+                        file = "menu/trial.png";
                     }
                     if (m == 27)
                     {
-                        text3 = "menu/ending1.png";
+                        file = "menu/ending1.png";
                     }
                 }
                 if (k == 1)
                 {
-                    text2 = "block/";
+                    folder = "block/";
                     if (m == 0)
                     {
-                        text3 = "blockbreak.png";
+                        file = "blockbreak.png";
                     }
                     if (m == 1)
                     {
-                        text3 = "hint.png";
+                        file = "hint.png";
                     }
                     if (m == 2)
                     {
-                        text3 = "splinter.png";
+                        file = "splinter.png";
                     }
                     if (m == 3)
                     {
-                        text3 = "hardblock.png";
+                        file = "hardblock.png";
                     }
                 }
                 if (k == 2)
                 {
-                    text2 = "enemy/";
+                    folder = "enemy/";
                     if (m == 1)
                     {
-                        text3 = "enemy1.png";
+                        file = "enemy1.png";
                         x_num = 8;
                     }
                     if (m == 2)
                     {
-                        text3 = "enemy2.png";
+                        file = "enemy2.png";
                         x_num = 4;
                     }
                     if (m == 3)
                     {
-                        text3 = "enemy3.png";
+                        file = "enemy3.png";
                         x_num = 3;
                     }
                     if (m == 4)
                     {
-                        text3 = "enemy4.png";
+                        file = "enemy4.png";
                     }
                     if (m == 5)
                     {
-                        text3 = "enemy5.png";
+                        file = "enemy5.png";
                         x_num = 4;
                     }
                     if (m == 6)
                     {
-                        text3 = "enemy6.png";
+                        file = "enemy6.png";
                     }
                     if (m == 7)
                     {
-                        text3 = "enemy7.png";
+                        file = "enemy7.png";
                         x_num = 8;
                     }
                     if (m == 8)
                     {
-                        text3 = "enemy8.png";
+                        file = "enemy8.png";
                     }
                     if (m == 9)
                     {
-                        text3 = "enemy9.png";
+                        file = "enemy9.png";
                     }
                     if (m == 10)
                     {
-                        text3 = "enemy10.png";
+                        file = "enemy10.png";
                         x_num = 8;
                     }
                     if (m == 11)
                     {
-                        text3 = "enemy11.png";
+                        file = "enemy11.png";
                         x_num = 8;
                     }
                     if (m == 12)
                     {
-                        text3 = "enemy12.png";
+                        file = "enemy12.png";
                     }
                     if (m == 13)
                     {
-                        text3 = "enemy13.png";
+                        file = "enemy13.png";
                     }
                     if (m == 14)
                     {
-                        text3 = "snowman.png";
+                        file = "snowman.png";
                     }
                     if (m == 15)
                     {
-                        text3 = "enemy14.png";
+                        file = "enemy14.png";
                     }
                     if (m == 20)
                     {
-                        text3 = "boss1.png";
+                        file = "boss1.png";
                     }
                     if (m == 21)
                     {
-                        text3 = "boss2.png";
+                        file = "boss2.png";
                     }
                     if (m == 22)
                     {
-                        text3 = "boss3.png";
+                        file = "boss3.png";
                     }
                     if (m == 23)
                     {
-                        text3 = "lastboss.png";
+                        file = "lastboss.png";
                     }
                     if (m == 25)
                     {
-                        text3 = "enemy10+.png";
+                        file = "enemy10+.png";
                     }
                     if (m == 30)
                     {
-                        text3 = "enemy5_2.png";
+                        file = "enemy5_2.png";
                         x_num = 4;
                     }
                 }
                 if (k == 3)
                 {
-                    text2 = "obje/";
+                    folder = "obje/";
                     if (m == 0)
                     {
-                        text3 = "sprinkler.png";
+                        file = "sprinkler.png";
                         x_num = 3;
                     }
                     if (m == 1)
                     {
-                        text3 = "windmill1.png";
+                        file = "windmill1.png";
                     }
                     if (m == 2)
                     {
-                        text3 = "windmill2.png";
+                        file = "windmill2.png";
                     }
                     if (m == 3)
                     {
-                        text3 = "warppot.png";
+                        file = "warppot.png";
                     }
                     if (m == 4)
                     {
-                        text3 = "saveflag.png";
+                        file = "saveflag.png";
                         x_num = 5;
                     }
                     if (m == 5)
                     {
-                        text3 = "goal.png";
+                        file = "goal.png";
                     }
                     if (m == 6)
                     {
-                        text3 = "jumpmushroom.png";
+                        file = "jumpmushroom.png";
                         x_num = 4;
                     }
                     if (m == 7)
                     {
-                        text3 = "jumpmushroom2.png";
+                        file = "jumpmushroom2.png";
                         x_num = 4;
                     }
                     if (m == 8)
                     {
-                        text3 = "splinterball.png";
+                        file = "splinterball.png";
                         x_num = 4;
                     }
                     if (m == 9)
                     {
-                        text3 = "ironball.png";
+                        file = "ironball.png";
                     }
                     if (m == 10)
                     {
-                        text3 = "bullet1.png";
+                        file = "bullet1.png";
                     }
                     if (m == 11)
                     {
-                        text3 = "bullet2.png";
+                        file = "bullet2.png";
                     }
                     if (m == 12)
                     {
-                        text3 = "switch1.png";
+                        file = "switch1.png";
                     }
                     if (m == 13)
                     {
-                        text3 = "switch2.png";
+                        file = "switch2.png";
                     }
                     if (m == 14)
                     {
-                        text3 = "stone.png";
+                        file = "stone.png";
                     }
                     if (m == 15)
                     {
-                        text3 = "hotsprings.png";
+                        file = "hotsprings.png";
                         x_num = 4;
                     }
                     if (m == 16)
                     {
-                        text3 = "ladder.png";
+                        file = "ladder.png";
                     }
                     if (m == 17)
                     {
-                        text3 = "goal2.png";
+                        file = "goal2.png";
                         x_num = 6;
                     }
                     if (m == 25)
                     {
-                        text3 = "igloo.png";
+                        file = "igloo.png";
                     }
                     if (m == 26)
                     {
-                        text3 = "ice.png";
+                        file = "ice.png";
                     }
                     if (m == 27)
                     {
-                        text3 = "snowball.png";
+                        file = "snowball.png";
                     }
                 }
                 if (k == 4)
                 {
-                    text2 = "earth/";
+                    folder = "earth/";
                     if (m == 0)
                     {
-                        text3 = "lift.png";
+                        file = "lift.png";
                     }
                     if (m == 1)
                     {
-                        text3 = "liftbreak.png";
+                        file = "liftbreak.png";
                     }
                     if (m == 20)
                     {
-                        text3 = "shadow.png";
+                        file = "shadow.png";
                     }
                 }
                 if (k == 6)
                 {
-                    text2 = "bg/";
+                    folder = "bg/";
                     if (m == 0)
                     {
                         // Background pieces go into frame slots n of img[6][m] as separate files,
                         // not as slices of one sheet.
                         for (int n = 0; n <= 32; n++)
                         {
-                            string text4 = "";
-                            text4 = "type1/";
-                            text3 = "";
+                            string sub = "type1/";
+                            file = "";
                             if (n == 0)
                             {
-                                text3 = text4 + "flower.png";
+                                file = sub + "flower.png";
                             }
                             if (n == 1)
                             {
-                                text3 = text4 + "grass.png";
+                                file = sub + "grass.png";
                             }
                             if (n == 2)
                             {
-                                text3 = text4 + "cactus.png";
+                                file = sub + "cactus.png";
                             }
                             if (n == 3)
                             {
-                                text3 = text4 + "tree.png";
+                                file = sub + "tree.png";
                             }
-                            if (this.m.strlength(text3) >= 1)
+                            if (this.m.strlength(file) >= 1)
                             {
-                                string name = text + text2 + text3;
+                                string name = root + folder + file;
                                 this.split_load(name, k, m, n, 0, 0, 0);
                             }
-                            text3 = "";
+                            file = "";
                         }
                     }
                     if (m == 1)
                     {
                         for (int n = 0; n <= 32; n++)
                         {
-                            string text4 = "";
-                            text4 = "type2/";
-                            text3 = "";
+                            string sub = "type2/";
+                            file = "";
                             if (n == 0)
                             {
-                                text3 = text4 + "mushroom.png";
+                                file = sub + "mushroom.png";
                             }
                             if (n == 1)
                             {
-                                text3 = text4 + "stump.png";
+                                file = sub + "stump.png";
                             }
                             if (n == 2)
                             {
-                                text3 = text4 + "cactus2.png";
+                                file = sub + "cactus2.png";
                             }
-                            if (this.m.strlength(text3) >= 1)
+                            if (this.m.strlength(file) >= 1)
                             {
-                                string name = text + text2 + text3;
+                                string name = root + folder + file;
                                 this.split_load(name, k, m, n, 0, 0, 0);
                             }
-                            text3 = "";
+                            file = "";
                         }
                     }
                     // Ground tiles for background types 0 to 5, except 4, fill frame slots 20 to
@@ -457,137 +455,136 @@ public class ImageSave
                     {
                         for (int o = 20; o <= 32; o++)
                         {
-                            string text4 = "";
-                            text4 = "type" + (m + 1) + "/";
-                            text3 = "";
+                            string sub = "type" + (m + 1) + "/";
+                            file = "";
                             if (o == 20)
                             {
-                                text3 = text4 + "earth1.png";
+                                file = sub + "earth1.png";
                             }
                             if (m >= 0 && m <= 5)
                             {
                                 if (o == 21)
                                 {
-                                    text3 = text4 + "earth2.png";
+                                    file = sub + "earth2.png";
                                 }
                                 if (o == 22)
                                 {
-                                    text3 = text4 + "earth3.png";
+                                    file = sub + "earth3.png";
                                 }
                                 if (o == 23)
                                 {
-                                    text3 = text4 + "earth4.png";
+                                    file = sub + "earth4.png";
                                 }
                             }
                             if (o == 24)
                             {
-                                text3 = text4 + "earthup1.png";
+                                file = sub + "earthup1.png";
                             }
                             if (m >= 0 && m <= 5)
                             {
                                 if (o == 25)
                                 {
-                                    text3 = text4 + "earthup2.png";
+                                    file = sub + "earthup2.png";
                                 }
                                 if (o == 26)
                                 {
-                                    text3 = text4 + "earthup3.png";
+                                    file = sub + "earthup3.png";
                                 }
                                 if (o == 27)
                                 {
-                                    text3 = text4 + "earthup4.png";
+                                    file = sub + "earthup4.png";
                                 }
                             }
                             if (o == 28)
                             {
-                                text3 = text4 + "earthup5.png";
+                                file = sub + "earthup5.png";
                             }
                             // earth5 to earth7 exist only for types 1 and 2.
                             if (m >= 1 && m <= 2)
                             {
                                 if (o == 29)
                                 {
-                                    text3 = text4 + "earth5.png";
+                                    file = sub + "earth5.png";
                                 }
                                 if (o == 30)
                                 {
-                                    text3 = text4 + "earth6.png";
+                                    file = sub + "earth6.png";
                                 }
                                 if (o == 31)
                                 {
-                                    text3 = text4 + "earth7.png";
+                                    file = sub + "earth7.png";
                                 }
                             }
-                            if (this.m.strlength(text3) >= 1)
+                            if (this.m.strlength(file) >= 1)
                             {
-                                string name = text + text2 + text3;
+                                string name = root + folder + file;
                                 this.split_load(name, k, m, o, 0, 0, 0);
                             }
-                            // text3 is reset here, so the shared load at the end of the m loop
+                            // file is reset here, so the shared load at the end of the m loop
                             // loads nothing again for category 6.
-                            text3 = "";
+                            file = "";
                         }
                     }
                 }
                 if (k == 7)
                 {
-                    text2 = "effect/";
+                    folder = "effect/";
                     if (m == 0)
                     {
-                        text3 = "explode1.png";
+                        file = "explode1.png";
                         x_num = 6;
                     }
                     if (m == 1)
                     {
-                        text3 = "explode2.png";
+                        file = "explode2.png";
                         x_num = 10;
                     }
                     if (m == 2)
                     {
-                        text3 = "explode3.png";
+                        file = "explode3.png";
                         x_num = 12;
                     }
                     if (m == 3)
                     {
-                        text3 = "cexplode.png";
+                        file = "cexplode.png";
                     }
                     if (m == 4)
                     {
-                        text3 = "shockwave.png";
+                        file = "shockwave.png";
                     }
                     if (m == 5)
                     {
-                        text3 = "snow1.png";
+                        file = "snow1.png";
                     }
                     if (m == 6)
                     {
-                        text3 = "snow2.png";
+                        file = "snow2.png";
                     }
                     if (m == 7)
                     {
-                        text3 = "laser.png";
+                        file = "laser.png";
                     }
                     if (m == 8)
                     {
-                        text3 = "rect.png";
+                        file = "rect.png";
                     }
                     if (m == 9)
                     {
-                        text3 = "bosslife1.png";
+                        file = "bosslife1.png";
                     }
                     if (m == 10)
                     {
-                        text3 = "bosslife2.png";
+                        file = "bosslife2.png";
                     }
                     if (m == 11)
                     {
-                        text3 = "blockbreak.png";
+                        file = "blockbreak.png";
                         x_num = 6;
                     }
                 }
-                if (this.m.strlength(text3) >= 1)
+                if (this.m.strlength(file) >= 1)
                 {
-                    string name = text + text2 + text3;
+                    string name = root + folder + file;
                     // Sheets are sliced into frames 0 and up; single images go into frame 0.
                     this.split_load(name, k, m, 0, x_num, y_num, 0);
                 }
@@ -604,9 +601,9 @@ public class ImageSave
     {
         for (int i = 0; i < 1; i++)
         {
-            for (int j = 0; j < ImageSave.NUMBER_1; j++)
+            for (int j = 0; j < ImageSave.NUMBER; j++)
             {
-                for (int k = 0; k < ImageSave.NUMBER_2; k++)
+                for (int k = 0; k < ImageSave.FRAME; k++)
                 {
                     if (this.shortimg[i][j][k] > 0)
                     {
@@ -617,33 +614,32 @@ public class ImageSave
             }
         }
         string name = "gamedata/img/";
-        string text = "";
-        string text2 = "";
+        string folder = "";
+        string file = "";
         int x_num = 1;
         int y_num = 1;
         for (int l = 0; l < 1; l++)
         {
-            for (int num = 0; num < ImageSave.NUMBER_1; num++)
+            for (int num = 0; num < ImageSave.NUMBER; num++)
             {
                 if (type == 0)
                 {
-                    text = "bg/";
-                    text2 = "";
-                    string text3 = "";
-                    text3 = "type" + type2 + "/";
+                    folder = "bg/";
+                    file = "";
+                    string sub = "type" + type2 + "/";
                     if (num == 0)
                     {
-                        text2 = text3 + "haikei1.png";
+                        file = sub + "haikei1.png";
                         x_num = 32;
                     }
                     if (num == 1)
                     {
-                        text2 = text3 + "haikei2.png";
+                        file = sub + "haikei2.png";
                         x_num = 32;
                     }
-                    if (this.m.strlength(text2) >= 1)
+                    if (this.m.strlength(file) >= 1)
                     {
-                        name = "gamedata/img/" + text + text2;
+                        name = "gamedata/img/" + folder + file;
                         this.split_load(name, l, num, 0, x_num, y_num, 1);
                     }
                 }
@@ -654,22 +650,22 @@ public class ImageSave
     /// <summary>
     /// Loads one file into img (sload 0) or shortimg (sload 1). An empty name does nothing.
     /// </summary>
-    private void split_load(string name, int type, int number, int type3, int x_num, int y_num, int sload)
+    private void split_load(string name, int type, int number, int frame, int x_num, int y_num, int sload)
     {
         if (this.m.strlength(name) < 1)
         {
             return;
         }
-        // A single image, or any explicit frame slot above 0, is stored whole at index type3.
+        // A single image, or any explicit frame slot above 0, is stored whole at index frame.
         // x_num 0, as used for backgrounds, also takes this path.
-        if ((x_num <= 1 && y_num <= 1) || type3 >= 1)
+        if ((x_num <= 1 && y_num <= 1) || frame >= 1)
         {
             if (sload == 0)
             {
-                this.img[type][number][type3] = this.g.load_image(name);
+                this.img[type][number][frame] = this.g.load_image(name);
                 return;
             }
-            this.shortimg[type][number][type3] = this.g.load_image(name);
+            this.shortimg[type][number][frame] = this.g.load_image(name);
             return;
         }
         else
@@ -678,40 +674,37 @@ public class ImageSave
             {
                 // Sheets are only split when loaded into frame 0. A sheet asked for at another
                 // slot falls through and loads nothing.
-                if (type3 == 0)
+                if (frame == 0)
                 {
-                    int num = 0;
-                    num = this.g.load_image(name);
+                    int sheet = this.g.load_image(name);
                     // Frames are stored row-major up to 32. A sheet with more frames than that is
                     // loaded and freed without storing anything.
-                    if ((x_num * y_num) <= ImageSave.NUMBER_2)
+                    if ((x_num * y_num) <= ImageSave.FRAME)
                     {
                         for (int i = 1; i <= y_num; i++)
                         {
                             for (int j = 1; j <= x_num; j++)
                             {
-                                int num2 = 0;
-                                int num3 = 0;
-                                DX.GetGraphSize(num, out num2, out num3);
-                                int num4 = x_num;
-                                int num5 = y_num;
+                                int sheet_w = 0;
+                                int sheet_h = 0;
+                                DX.GetGraphSize(sheet, out sheet_w, out sheet_h);
                                 if (sload == 0)
                                 {
                                     // Frame index is (j-1)+(i-1)*x_num. For an 11x1 sheet 440 px
                                     // wide, frame 3 starts at x=120 with width 40. Widths use
                                     // integer division, so any remainder pixels on the right are
                                     // dropped.
-                                    this.img[type][number][j - 1 + (i - 1) * num4] = this.g.split_image(num, (j - 1) * num2 / num4, (i - 1) * num3 / num5, num2 / num4, num3 / num5);
+                                    this.img[type][number][j - 1 + (i - 1) * x_num] = this.g.split_image(sheet, (j - 1) * sheet_w / x_num, (i - 1) * sheet_h / y_num, sheet_w / x_num, sheet_h / y_num);
                                 }
                                 else
                                 {
-                                    this.shortimg[type][number][j - 1 + (i - 1) * num4] = this.g.split_image(num, (j - 1) * num2 / num4, (i - 1) * num3 / num5, num2 / num4, num3 / num5);
+                                    this.shortimg[type][number][j - 1 + (i - 1) * x_num] = this.g.split_image(sheet, (j - 1) * sheet_w / x_num, (i - 1) * sheet_h / y_num, sheet_w / x_num, sheet_h / y_num);
                                 }
                             }
                         }
                     }
                     // The full sheet is freed once its frames have been cut from it.
-                    this.g.delete_graph(num);
+                    this.g.delete_graph(sheet);
                     return;
                 }
             }
